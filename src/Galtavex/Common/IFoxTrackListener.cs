@@ -1,0 +1,10 @@
+namespace Galtavex.Common
+{
+    /// <summary>
+    /// Called once a track has finished loading.
+    /// </summary>
+    public interface IFoxTrackListener
+    {
+        void LoadTrackComplete();
+    }
+}

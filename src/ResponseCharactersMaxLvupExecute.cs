@@ -1,0 +1,7 @@
+/// <summary>
+/// Static holder for a server response; Loaded marks when the fields are filled.
+/// </summary>
+public class ResponseCharactersMaxLvupExecute {
+	public static bool Loaded;
+	public static DB_t_users TUser;
+}

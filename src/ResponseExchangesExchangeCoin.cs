@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Static holder for a server response; Loaded marks when the fields are filled.
+/// </summary>
+public class ResponseExchangesExchangeCoin {
+	public static bool Loaded;
+	public static DB_t_users TUser;
+	public static List<DBC_exchangeList> ExchangeListArray;
+}
