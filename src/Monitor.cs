@@ -34,13 +34,13 @@ public class Monitor : MonoBehaviour {
 
 		// Letter count fits the display width at 100 pixels per world unit; 640 px divided by 100,
 		// then by 0.16, gives 40 letters.
-		letterBufferWidth = (int)(GameCamera.DisplayWidth / 100.0f / letterSize.x);
+		letterBufferWidth = (int)(UICamera.DisplayWidth / 100.0f / letterSize.x);
 		letterBufferHeight = 1;
 		letterBuffer = new char[letterBufferWidth, letterBufferHeight];
 		letterObject = new GameObject[letterBufferWidth, letterBufferHeight];
 		// Starts at the top-left corner with a 0.1 unit margin and centres each letter in its
 		// cell.
-		Vector2 topLeftPosition = new Vector2(GameCamera.DisplayWidth / -200.0f + letterSize.x / 2.0f + 0.1f, GameCamera.DisplayHeight / 200.0f - letterSize.y / 2.0f - 0.1f);
+		Vector2 topLeftPosition = new Vector2(UICamera.DisplayWidth / -200.0f + letterSize.x / 2.0f + 0.1f, UICamera.DisplayHeight / 200.0f - letterSize.y / 2.0f - 0.1f);
 		Vector2 position = topLeftPosition;
 		for (int y = 0; y < letterBufferHeight; y++) {
 			for (int x = 0; x < letterBufferWidth; x++) {

@@ -488,7 +488,7 @@ public class SceneControllerGame : SceneController
 			case "DeviceChangeResult":
 				if (ModeTimer == 0) {
 					// After a take-over, the user id from the server replaces the local one.
-					Preferences.UserId = ServerAPIController.ResponseOptionsExecuteTakeOver.TUser.take_over_user_id;
+					Preferences.UserId = ResponseOptionsExecuteTakeOver.TUser.take_over_user_id;
 					Preferences.Save();
 				}
 				this.CheckCloseAll("Btn_OK", "EntryCom", true);
@@ -1222,7 +1222,7 @@ public class SceneControllerGame : SceneController
 			case "ShopDiamond_P_A":
 				if (ModeTimer == 0) {
 					ServerAPIController.StoresPurchase(Preferences.UserId, Preferences.DeviceId,
-						ServerAPIController.ResponseStoresNotice.token, SelectedString, 0, string.Empty, MakeReceipt());
+						ResponseStoresNotice.token, SelectedString, 0, string.Empty, MakeReceipt());
 				}
 				this.FlashKeyEscape();
 				if (ServerAPIController.Completed) {
@@ -1230,7 +1230,7 @@ public class SceneControllerGame : SceneController
 					// A validation result other than 0 counts as a failed purchase. The error is
 					// forced to 99996, the same code as a failed store flow, and ExitMode leaves
 					// before the generic error branch below can also fire.
-					if (ServerAPIController.ResponseStoresPurchase.ValidationResult.result == 0) {
+					if (ResponseStoresPurchase.ValidationResult.result == 0) {
 						UM_InAppProduct product = UM_InAppPurchaseManager.GetProductById(SelectedString);
 						// The price is rounded to two decimals for tracking; 1.2345 becomes 1.23.
 						double priceFox = Mathf.Round(product.ActualPriceValue * 100.0f) / 100.0f;
@@ -1581,7 +1581,7 @@ public class SceneControllerGame : SceneController
 				if (this.CheckClose(Mode, "Btn_Chara_Info", "PerformanceTitanInformation", true)) {
 					// Grid is the selected item's index into the loaded list, so it has to stay in
 					// range of that list.
-					SelectedTitan = ServerAPIController.ResponseOptionsSubjugationDetail.Titan[Grid];
+					SelectedTitan = ResponseOptionsSubjugationDetail.Titan[Grid];
 				}
 				{
 					int flick = CheckFlick(20.0f, 4, 48);
@@ -1617,7 +1617,7 @@ public class SceneControllerGame : SceneController
 						SoundController.PlayOneShot("se109");
 					}
 		        } for (int index = GridMin; index <= GridMax; index++) {
-					if (ServerAPIController.ResponseOptionsSubjugationDetail.Titan[index].view_flg != 0) {
+					if (ResponseOptionsSubjugationDetail.Titan[index].view_flg != 0) {
 						if (this.CheckFlagOnce("Btn_ch901001_" + (index + 2))) {
 				    	    Grid = index;
 							SceneProcess.TitanListGridChange(false);
@@ -1660,8 +1660,8 @@ public class SceneControllerGame : SceneController
 				if (ModeTimer == 0) {
 					// The review prompt is shown at most once per response, because the flag is
 					// cleared before the jump.
-					if (ServerAPIController.ResponseMypages.store_review_flg != 0) {
-						ServerAPIController.ResponseMypages.store_review_flg = 0;
+					if (ResponseMypages.store_review_flg != 0) {
+						ResponseMypages.store_review_flg = 0;
 						this.ExitMode("Review");
 					}
 					Bgm.Play("bgm01003");
@@ -1675,11 +1675,11 @@ public class SceneControllerGame : SceneController
 				if (this.CheckCloseAll("Btn_Chara_L", "SupporterListCom", true)) {
 					// The list opens with the main or sub supporter, depending on which side was
 					// tapped.
-					DefaultCharacterId = ServerAPIController.ResponseMypages.TUser.MainCharaInfo.character_id;
+					DefaultCharacterId = ResponseMypages.TUser.MainCharaInfo.character_id;
 					this.ModeReturn = "MyPageCom";
 				}
 				if (this.CheckCloseAll("Btn_Chara_R", "SupporterListCom", true)) {
-					DefaultCharacterId = ServerAPIController.ResponseMypages.TUser.SubCharaInfo.character_id;
+					DefaultCharacterId = ResponseMypages.TUser.SubCharaInfo.character_id;
 					this.ModeReturn = "MyPageCom";
 				}
 				if (this.CheckCloseAll("Btn_PL_Play", "GameSetUpCom", true)) {
@@ -1749,7 +1749,7 @@ public class SceneControllerGame : SceneController
 				if (TouchLongPressCount >= 3) {
 					TouchLongPressEnable = false;
 					TouchLongPressCount = 0;
-					SelectedCharacter = ServerAPIController.ResponseSupporters.TUserChara[GridObjectSelected];
+					SelectedCharacter = ResponseSupporters.TUserChara[GridObjectSelected];
 					DragObject = Utility.MakeInstance("Prefab/DragCharacter");
 					DragObject.transform.SetParent(Utility.FindGameObject("Page_Support/Wrap_Chara").transform);
 					DragObject.transform.position = DragStart = TouchPosition;
@@ -1762,13 +1762,13 @@ public class SceneControllerGame : SceneController
 				this.CheckHeader();
 				this.CheckFooter();
 				if (this.CheckOverlay("Btn_Chara_Info", "SupporterInformation", true)) {
-					SelectedCharacter = ServerAPIController.ResponseSupporters.TUserChara[Grid];
+					SelectedCharacter = ResponseSupporters.TUserChara[Grid];
 				}
 				if (this.CheckOverlay("Btn_Lock_Base", "SupporterLimitConfirm", true)) {
-					SelectedCharacter = SceneProcess.FindSupporter(ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id);
+					SelectedCharacter = SceneProcess.FindSupporter(ResponseSupporters.TUserSupporter.main_character_id);
 				}
 				if (this.CheckOverlay("Btn_Lock_Base_1", "SupporterLimitConfirm", true)) {
-					SelectedCharacter = SceneProcess.FindSupporter(ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id);
+					SelectedCharacter = SceneProcess.FindSupporter(ResponseSupporters.TUserSupporter.sub_character_id);
 				}
 				// Sort direction toggles between 0 and 1 and sort condition cycles 0, 1, 2. Any of
 				// the three condition buttons moves to the next condition, whichever one was
@@ -1778,23 +1778,23 @@ public class SceneControllerGame : SceneController
 					CharacterListSortDirection %= 2;
 					// SortCharacterList returns the new index of the selected character, so the
 					// selection follows it after the sort.
-					Grid = SceneProcess.SortCharacterList(ServerAPIController.ResponseSupporters.TUserChara, Grid,
+					Grid = SceneProcess.SortCharacterList(ResponseSupporters.TUserChara, Grid,
 						CharacterListSortCondition, CharacterListSortDirection);
 					this.ScrollGridTarget("Wrap_Windows", "Element");
-					SceneProcess.SupporterListGridChange(ServerAPIController.ResponseSupporters.TUserChara,
-						ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-						ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id, true);
+					SceneProcess.SupporterListGridChange(ResponseSupporters.TUserChara,
+						ResponseSupporters.TUserSupporter.main_character_id,
+						ResponseSupporters.TUserSupporter.sub_character_id, true);
 					SoundController.PlayOneShot("se001");
 				}
 				if (this.CheckFlagOnce("Btn_Name") || this.CheckFlagOnce("Btn_Chara_Lv") || this.CheckFlagOnce("Btn_Skill_Learn")) {
 					CharacterListSortCondition++;
 					CharacterListSortCondition %= 3;
-					Grid = SceneProcess.SortCharacterList(ServerAPIController.ResponseSupporters.TUserChara, Grid,
+					Grid = SceneProcess.SortCharacterList(ResponseSupporters.TUserChara, Grid,
 						CharacterListSortCondition, CharacterListSortDirection);
 					this.ScrollGridTarget("Wrap_Windows", "Element");
-					SceneProcess.SupporterListGridChange(ServerAPIController.ResponseSupporters.TUserChara,
-						ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-						ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id, true);
+					SceneProcess.SupporterListGridChange(ResponseSupporters.TUserChara,
+						ResponseSupporters.TUserSupporter.main_character_id,
+						ResponseSupporters.TUserSupporter.sub_character_id, true);
 					SoundController.PlayOneShot("se001");
 				}
 				{
@@ -1829,21 +1829,21 @@ public class SceneControllerGame : SceneController
 						SoundController.PlayOneShot("se109");
 					}
 				} if (this.CheckOverlay("Btn_Chara_Img_Human", "SupporterInformation", true)) {
-					SelectedCharacter = SceneProcess.FindSupporter(ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id);
+					SelectedCharacter = SceneProcess.FindSupporter(ResponseSupporters.TUserSupporter.main_character_id);
 				}
-				if (ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
+				if (ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
 					if (this.CheckOverlay("Btn_Chara_Img_Human_1", "SupporterInformation", true)) {
-						SelectedCharacter = SceneProcess.FindSupporter(ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id);
+						SelectedCharacter = SceneProcess.FindSupporter(ResponseSupporters.TUserSupporter.sub_character_id);
 					}
 				}
 				// Swapping only changes the local response copy and the on-screen icons.
-				if (this.CheckFlagOnce("Btn_Switch") && ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
-					string exChange = ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id;
-					ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id = ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id;
-					ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id = exChange;
-					SceneProcess.SupporterListGridChange(ServerAPIController.ResponseSupporters.TUserChara,
-						ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-						ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id, false);
+				if (this.CheckFlagOnce("Btn_Switch") && ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
+					string exChange = ResponseSupporters.TUserSupporter.main_character_id;
+					ResponseSupporters.TUserSupporter.main_character_id = ResponseSupporters.TUserSupporter.sub_character_id;
+					ResponseSupporters.TUserSupporter.sub_character_id = exChange;
+					SceneProcess.SupporterListGridChange(ResponseSupporters.TUserChara,
+						ResponseSupporters.TUserSupporter.main_character_id,
+						ResponseSupporters.TUserSupporter.sub_character_id, false);
 					this.supporterChanged = true;
 					supporterObject1 = Utility.FindGameObject("Support1/Btn_Chara_Img_Human");
 					supporterPosition1 = new Vector2(supporterObject1.transform.position.x, supporterObject1.transform.position.y);
@@ -1859,11 +1859,11 @@ public class SceneControllerGame : SceneController
 				}
 				// Removing the sub supporter clears it locally; the change is saved when the
 				// screen is left.
-				if (this.CheckFlagOnce("Btn_Cancel") && ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
-					ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id = string.Empty;
-					SceneProcess.SupporterListGridChange(ServerAPIController.ResponseSupporters.TUserChara,
-						ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-						ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id, false);
+				if (this.CheckFlagOnce("Btn_Cancel") && ResponseSupporters.TUserSupporter.sub_character_id != string.Empty) {
+					ResponseSupporters.TUserSupporter.sub_character_id = string.Empty;
+					SceneProcess.SupporterListGridChange(ResponseSupporters.TUserChara,
+						ResponseSupporters.TUserSupporter.main_character_id,
+						ResponseSupporters.TUserSupporter.sub_character_id, false);
 					this.supporterChanged = true;
 				}
 				this.CheckCloseAll("Btn_Back", "MyPageCom", false);
@@ -1890,22 +1890,22 @@ public class SceneControllerGame : SceneController
 					if (Mathf.Abs(DragTarget1.x - TouchPosition.x) < 100.0f && Mathf.Abs(DragTarget1.y - TouchPosition.y) < 100.0f) {
 						// A character can fill a slot only if its first five id characters differ
 						// from the other slot's.
-						if (SelectedCharacter.character_id.Substring(0, 5) != (ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id + "     ").Substring(0, 5)) {
-							ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id = SelectedCharacter.character_id;
-							SoundController.PlayVoiceSituation("SupporterSet1", ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id);
+						if (SelectedCharacter.character_id.Substring(0, 5) != (ResponseSupporters.TUserSupporter.sub_character_id + "     ").Substring(0, 5)) {
+							ResponseSupporters.TUserSupporter.main_character_id = SelectedCharacter.character_id;
+							SoundController.PlayVoiceSituation("SupporterSet1", ResponseSupporters.TUserSupporter.main_character_id);
 							positionNotice = true;
 						}
 					} else if (Mathf.Abs(DragTarget2.x - TouchPosition.x) < 100.0f && Mathf.Abs(DragTarget2.y - TouchPosition.y) < 100.0f) {
-						if (SelectedCharacter.character_id.Substring(0, 5) != ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id.Substring(0, 5)) {
-							ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id = SelectedCharacter.character_id;
-							SoundController.PlayVoiceSituation("SupporterSet2", ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id);
+						if (SelectedCharacter.character_id.Substring(0, 5) != ResponseSupporters.TUserSupporter.main_character_id.Substring(0, 5)) {
+							ResponseSupporters.TUserSupporter.sub_character_id = SelectedCharacter.character_id;
+							SoundController.PlayVoiceSituation("SupporterSet2", ResponseSupporters.TUserSupporter.sub_character_id);
 							positionNotice = true;
 						}
 					}
 					if (positionNotice) {
-						SceneProcess.SupporterListGridChange(ServerAPIController.ResponseSupporters.TUserChara,
-							ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-							ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id, false);
+						SceneProcess.SupporterListGridChange(ResponseSupporters.TUserChara,
+							ResponseSupporters.TUserSupporter.main_character_id,
+							ResponseSupporters.TUserSupporter.sub_character_id, false);
 						this.supporterChanged = true;
 						Utility.FinishInstance(DragObject);
 						Utility.FindGameObject("Page_Support/Wrap_Contents/ScrollView").GetComponent<ScrollRect>().enabled = true;
@@ -1939,7 +1939,7 @@ public class SceneControllerGame : SceneController
 				supporterObject1.transform.position = (supporterPosition1 - supporterPosition2) * progress + supporterPosition2;
 				supporterObject2.transform.position = (supporterPosition2 - supporterPosition1) * progress + supporterPosition1;
 				if (progress == 1.0f) {
-					SoundController.PlayVoiceSituation("SupporterSet1", ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id);
+					SoundController.PlayVoiceSituation("SupporterSet1", ResponseSupporters.TUserSupporter.main_character_id);
 					ExitMode("SupporterList");
 				}
 				break;
@@ -1953,8 +1953,8 @@ public class SceneControllerGame : SceneController
 			case "SupporterListSaveCom":
 				if (ModeTimer == 0) {
 					ServerAPIController.SupportersUpdate(Preferences.UserId, Preferences.DeviceId,
-						ServerAPIController.ResponseSupporters.TUserSupporter.main_character_id,
-						ServerAPIController.ResponseSupporters.TUserSupporter.sub_character_id);
+						ResponseSupporters.TUserSupporter.main_character_id,
+						ResponseSupporters.TUserSupporter.sub_character_id);
 				}
 				this.FlashKeyEscape();
 				if (ServerAPIController.Completed) {
@@ -1978,7 +1978,7 @@ public class SceneControllerGame : SceneController
 					SoundController.PlayOneShot("se001");
 					// The limit release is paid in coins; if the price is more than the current
 					// balance, the player is sent to the low-coin prompt.
-					if (SelectedCharacter.level_limit_release <= ServerAPIController.ResponseMypages.TUser.coin) {
+					if (SelectedCharacter.level_limit_release <= ResponseMypages.TUser.coin) {
 						// The lock icons are hidden right away, before the server confirms the
 						// release.
 						Utility.ActivateGameObject("Page_Support/Wrap_Chara/Support1", "Btn_Lock_Base", false);
@@ -2139,7 +2139,7 @@ public class SceneControllerGame : SceneController
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", ModeReturn, false);
 				if (this.CheckCloseAll("Btn_To_Skill", "SupporterListSkillCom", true)) {
-					SelectedSkill = ServerAPIController.ResponseSkillsGetList.SkillArray[Grid];
+					SelectedSkill = ResponseSkillsGetList.SkillArray[Grid];
 				}
 				{
 					int flick = CheckFlick(20.0f, 4, 48);
@@ -2164,7 +2164,7 @@ public class SceneControllerGame : SceneController
 						}
 					}
 				} if (this.CheckFlagOnce("Btn_Set")) {
-					SelectedString = ServerAPIController.ResponseSkillsGetList.SkillArray[Grid].skill_type_id;
+					SelectedString = ResponseSkillsGetList.SkillArray[Grid].skill_type_id;
 					SoundController.PlayOneShot("se001");
 					ExitMode("SkillListSetCom");
 				}
@@ -2178,13 +2178,13 @@ public class SceneControllerGame : SceneController
 						SoundController.PlayOneShot("se109");
 					}
 		        } for (int index = GridMin; index <= GridMax; index++) {
-					if (ServerAPIController.ResponseSkillsGetList.SkillArray[index].release_flg != 0) {
+					if (ResponseSkillsGetList.SkillArray[index].release_flg != 0) {
 						if (this.CheckFlagOnce("Element" + index)) {
 							Grid = index;
 							// Opening a new skill for the first time tells the server it has been
 							// seen.
-							if (ServerAPIController.ResponseSkillsGetList.SkillArray[index].new_flg != 0) {
-								ServerAPIController.SkillsFirstView(Preferences.UserId, Preferences.DeviceId, ServerAPIController.ResponseSkillsGetList.SkillArray[index].skill_type_id);
+							if (ResponseSkillsGetList.SkillArray[index].new_flg != 0) {
+								ServerAPIController.SkillsFirstView(Preferences.UserId, Preferences.DeviceId, ResponseSkillsGetList.SkillArray[index].skill_type_id);
 							}
 							SceneProcess.SkillListGridChange(false);
 							SoundController.PlayOneShot("se001");
@@ -2227,7 +2227,7 @@ public class SceneControllerGame : SceneController
 				if (ServerAPIController.Completed) {
 					ServerAPIController.PostPresentsGetList();
 					this.SetModeNextRelative(2);
-					if (ServerAPIController.ResponsePresentsGetList.PresentArray.Count > 0) {
+					if (ResponsePresentsGetList.PresentArray.Count > 0) {
 						SoundController.PlayVoiceSituation("Present");
 					}
 				}
@@ -2247,11 +2247,11 @@ public class SceneControllerGame : SceneController
 				this.CheckHeader();
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", ModeReturn, false);
-				for (int index = 0; index < ServerAPIController.ResponsePresentsGetList.PresentArray.Count; index++) {
+				for (int index = 0; index < ResponsePresentsGetList.PresentArray.Count; index++) {
 					string token = "Btn_Confirmation";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "PresentReceiveConfirm", true)) {
-						SelectedPresent = ServerAPIController.ResponsePresentsGetList.PresentArray[index];
+						SelectedPresent = ResponsePresentsGetList.PresentArray[index];
 					}
 				} this.CheckOverlay("Btn_Collectively_Receive", "PresentReceiveAllConfirm", true);
 				if (this.CheckAnimatorFinishAll()) ModeExit = true;
@@ -2369,16 +2369,16 @@ public class SceneControllerGame : SceneController
 				this.CheckHeader();
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", "TopPageCom", false);
-				for (int index = 0; index < ServerAPIController.ResponseFriendsGetList.TUserFriends.Count; index++) {
+				for (int index = 0; index < ResponseFriendsGetList.TUserFriends.Count; index++) {
 					string token = "Btn_Stamina_Green";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "FriendSendConfirm", true)) {
-						SelectedFriend = ServerAPIController.ResponseFriendsGetList.TUserFriends[index];
+						SelectedFriend = ResponseFriendsGetList.TUserFriends[index];
 					}
 					token = "Btn_Release";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "FriendReleaseConfirm", true)) {
-						SelectedFriend = ServerAPIController.ResponseFriendsGetList.TUserFriends[index];
+						SelectedFriend = ResponseFriendsGetList.TUserFriends[index];
 					}
 				} this.CheckCloseAll("Btn_Frind_Approval", "FriendApproveCom", true);
 				if (this.CheckOverlay("Btn_Frind_Search", "FriendSearch", true)) {
@@ -2481,7 +2481,7 @@ public class SceneControllerGame : SceneController
 			
 			case "FriendApprove":
 				if (ModeTimer == 0) {
-					if (ServerAPIController.ResponseFriendsGetList.FriendRequestCount > 0) {
+					if (ResponseFriendsGetList.FriendRequestCount > 0) {
 						SoundController.PlayVoiceSituation("FriendRequest");
 					}
 				}
@@ -2489,11 +2489,11 @@ public class SceneControllerGame : SceneController
 				this.CheckHeader();
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", "TopPageCom", false);
-				for (int index = 0; index < ServerAPIController.ResponseFriendsGetList.TUserFriends.Count; index++) {
+				for (int index = 0; index < ResponseFriendsGetList.TUserFriends.Count; index++) {
 					string token = "Btn_Approval";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "FriendApproveAcceptConfirm", true)) {
-						SelectedFriend = ServerAPIController.ResponseFriendsGetList.TUserFriends[index];
+						SelectedFriend = ResponseFriendsGetList.TUserFriends[index];
 					}
 				} this.CheckCloseAll("Btn_Frind_List", "FriendCom", true);
 				if (this.CheckOverlay("Btn_Frind_Search", "FriendSearch", true)) {
@@ -2613,7 +2613,7 @@ public class SceneControllerGame : SceneController
 				this.FlashKeyEscape();
 				if (ServerAPIController.Completed) {
 					ServerAPIController.PostFriendsSearchId();
-					SelectedFriend = ServerAPIController.ResponseFriendsSearchId.TUserFriend;
+					SelectedFriend = ResponseFriendsSearchId.TUserFriend;
 					this.SetModeNextRelative(2);
 				}
 				if (ServerAPIController.Error || ServerAPIController.TimeOut) {
@@ -3066,7 +3066,7 @@ public class SceneControllerGame : SceneController
 				this.FlashKeyEscape();
 				if (ServerAPIController.Completed) {
 					ServerAPIController.PostRankingsGetList();
-					RegistRankingRegist(ServerAPIController.ResponseRankingsGetList.Rankings);
+					RegistRankingRegist(ResponseRankingsGetList.Rankings);
 					this.SetModeNextRelative(2);
 				}
 				if (ServerAPIController.Error || ServerAPIController.TimeOut) {
@@ -3107,7 +3107,7 @@ public class SceneControllerGame : SceneController
 					case 2:
 						if (ServerAPIController.Completed) {
 							ServerAPIController.PostRankingsGetList();
-							RegistRankingRegist(ServerAPIController.ResponseRankingsGetList.Rankings);
+							RegistRankingRegist(ResponseRankingsGetList.Rankings);
 							RankingLoadingStatus = 0;
 						}
 						if (ServerAPIController.Error || ServerAPIController.TimeOut) {
@@ -3159,15 +3159,15 @@ public class SceneControllerGame : SceneController
 				// Skin buttons are only acted on while no exit is pending, so a tap during the
 				// close animation cannot start a change.
 				if (ModeNext == Mode) {
-					for (int index = 0; index < ServerAPIController.ResponseOptionsGetSkinList.SkinArray.Count; index++) {
+					for (int index = 0; index < ResponseOptionsGetSkinList.SkinArray.Count; index++) {
 						string token = "Btn_Design_Set";
 						// The button suffix comes from digits 4 to 6 of the skin id, minus 1. Id
 						// number 001 maps to "Btn_Design_Set" and 003 to "Btn_Design_Set_2"; an id
 						// shorter than six characters throws.
-						int number = int.Parse(ServerAPIController.ResponseOptionsGetSkinList.SkinArray[index].skin_id.Substring(3, 3)) - 1;
+						int number = int.Parse(ResponseOptionsGetSkinList.SkinArray[index].skin_id.Substring(3, 3)) - 1;
 						if (number > 0) token += "_" + number;
 						if (this.CheckFlagOnce(token)) {
-							SelectedString = ServerAPIController.ResponseOptionsGetSkinList.SkinArray[index].skin_id;
+							SelectedString = ResponseOptionsGetSkinList.SkinArray[index].skin_id;
 							SoundController.PlayOneShot("se001");
 							ExitMode("DesignSelectSetCom");
 						}
@@ -3254,11 +3254,11 @@ public class SceneControllerGame : SceneController
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Daily_Mission", "MissionDailyCom", true);
 				this.CheckCloseAll("Btn_Back", "TopPageCom", false);
-				for (int index = 0; index < ServerAPIController.ResponseMissionsGetList.MissionArray.Count; index++) {
+				for (int index = 0; index < ResponseMissionsGetList.MissionArray.Count; index++) {
 					string token = "Btn_Reward";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "MissionAchievementConfirmCom", true)) {
-						SelectedMission = ServerAPIController.ResponseMissionsGetList.MissionArray[index];
+						SelectedMission = ResponseMissionsGetList.MissionArray[index];
 					}
 				} if (this.CheckAnimatorFinishAll()) ModeExit = true;
 				break;
@@ -3302,7 +3302,7 @@ public class SceneControllerGame : SceneController
 							break;
 						case GameTypeInvasion:
 							ServerAPIController.GamesTitanOnslaughts(Preferences.UserId, Preferences.DeviceId,
-								ServerAPIController.ResponseToppages.TitanOnslaughtArray[0].titan_onslaught_id);
+								ResponseToppages.TitanOnslaughtArray[0].titan_onslaught_id);
 							break;
 					}
 					Bgm.Play("bgm02001");
@@ -3352,20 +3352,20 @@ public class SceneControllerGame : SceneController
 					CoinBorrow = 0;
 					for (int index = 0; index < 7; index++) {
 						ItemBorrow[index] = 0;
-						DB_t_user_items item = ServerAPIController.ResponseGames.ItemArray[index];
+						DB_t_user_items item = ResponseGames.ItemArray[index];
 						switch (item.item_view_k) {
 							case 0:
-								if (ServerAPIController.ResponseGames.ItemSelected[index]) {
+								if (ResponseGames.ItemSelected[index]) {
 									CoinBorrow += item.normal_price;
 								}
 								break;
 							case 1:
-								if (ServerAPIController.ResponseGames.ItemSelected[index]) {
+								if (ResponseGames.ItemSelected[index]) {
 									CoinBorrow += item.sale_price;
 								}
 								break;
 							case 2:
-								if (ServerAPIController.ResponseGames.ItemSelected[index]) {
+								if (ResponseGames.ItemSelected[index]) {
 									ItemBorrow[index]++;
 									SceneProcess.GameSetUpItemMessage(index);
 								}
@@ -3376,11 +3376,11 @@ public class SceneControllerGame : SceneController
 				this.CheckKeyEscape("Btn_Top");
 				this.CheckHeader();
 				this.CheckFooter();
-				if (ServerAPIController.ResponseMypages.TUser.hp > 0) {
+				if (ResponseMypages.TUser.hp > 0) {
 					if (this.CheckCloseAll("Btn_Puzzle_Start", "GameStartCom", true)) {
 						// The reserved coins are only taken locally, when the round actually
 						// starts.
-						ServerAPIController.ResponseMypages.TUser.coin -= CoinBorrow;
+						ResponseMypages.TUser.coin -= CoinBorrow;
 						CoinBorrow = 0;
 						
 						Bgm.Stop();
@@ -3396,15 +3396,15 @@ public class SceneControllerGame : SceneController
 					string token = "Ico_Item";
 					if (index != 0) token += "_" + index;
 					if (this.CheckFlagOnce(token)) {
-						DB_t_user_items item = ServerAPIController.ResponseGames.ItemArray[index];
+						DB_t_user_items item = ResponseGames.ItemArray[index];
 						switch (item.item_view_k) {
 							case 0:
-								if (!ServerAPIController.ResponseGames.ItemSelected[index]) {
+								if (!ResponseGames.ItemSelected[index]) {
 									// An item is only added if the whole cart still fits in the
 									// balance. If it doesn't, the low-coin prompt opens and the
 									// item stays unselected.
-									if (CoinBorrow + item.normal_price <= ServerAPIController.ResponseMypages.TUser.coin) {
-										ServerAPIController.ResponseGames.ItemSelected[index] = true;
+									if (CoinBorrow + item.normal_price <= ResponseMypages.TUser.coin) {
+										ResponseGames.ItemSelected[index] = true;
 										CoinBorrow += item.normal_price;
 										SceneProcess.GameSetUpItemMessage(index);
 										SoundController.PlayOneShot("se004");
@@ -3414,16 +3414,16 @@ public class SceneControllerGame : SceneController
 										SoundController.PlayOneShot("se003");
 									}
 								} else {
-									ServerAPIController.ResponseGames.ItemSelected[index] = false;
+									ResponseGames.ItemSelected[index] = false;
 									CoinBorrow -= item.normal_price;
 									SceneProcess.GameSetUpItemMessage(-1);
 									SoundController.PlayOneShot("se004");
 								}
 								break;
 							case 1:
-								if (!ServerAPIController.ResponseGames.ItemSelected[index]) {
-									if (CoinBorrow + item.sale_price <= ServerAPIController.ResponseMypages.TUser.coin) {
-										ServerAPIController.ResponseGames.ItemSelected[index] = true;
+								if (!ResponseGames.ItemSelected[index]) {
+									if (CoinBorrow + item.sale_price <= ResponseMypages.TUser.coin) {
+										ResponseGames.ItemSelected[index] = true;
 										CoinBorrow += item.sale_price;
 										SceneProcess.GameSetUpItemMessage(index);
 										SoundController.PlayOneShot("se004");
@@ -3433,20 +3433,20 @@ public class SceneControllerGame : SceneController
 										SoundController.PlayOneShot("se003");
 									}
 								} else {
-									ServerAPIController.ResponseGames.ItemSelected[index] = false;
+									ResponseGames.ItemSelected[index] = false;
 									CoinBorrow -= item.sale_price;
 									SceneProcess.GameSetUpItemMessage(-1);
 									SoundController.PlayOneShot("se004");
 								}
 								break;
 							case 2:
-								if (!ServerAPIController.ResponseGames.ItemSelected[index]) {
-									ServerAPIController.ResponseGames.ItemSelected[index] = true;
+								if (!ResponseGames.ItemSelected[index]) {
+									ResponseGames.ItemSelected[index] = true;
 									ItemBorrow[index]++;
 									SceneProcess.GameSetUpItemMessage(index);
 									SoundController.PlayOneShot("se004");
 								} else {
-									ServerAPIController.ResponseGames.ItemSelected[index] = false;
+									ResponseGames.ItemSelected[index] = false;
 									ItemBorrow[index]--;
 									SceneProcess.GameSetUpItemMessage(-1);
 									SoundController.PlayOneShot("se004");
@@ -3511,11 +3511,11 @@ public class SceneControllerGame : SceneController
 				this.CheckHeader();
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", "MyPageCom", false);
-				for (int index = 0; index < ServerAPIController.ResponseSupportRequestsGetList.TUserFriends.Count; index++) {
+				for (int index = 0; index < ResponseSupportRequestsGetList.TUserFriends.Count; index++) {
 					string token = "Btn_Approval";
 					if (index != 0) token += "_" + index;
 					if (this.CheckOverlay(token, "StaminaOfferAcceptConfirm", true)) {
-						SelectedFriend = ServerAPIController.ResponseSupportRequestsGetList.TUserFriends[index];
+						SelectedFriend = ResponseSupportRequestsGetList.TUserFriends[index];
 					}
 				} if (this.CheckAnimatorFinishAll()) ModeExit = true;
 				break;
@@ -3561,11 +3561,11 @@ public class SceneControllerGame : SceneController
 				if (ModeTimer == 0) {
 					List<string> itemIdList = new List<string>();
 					int index2 = 0;
-					if (ServerAPIController.ResponseGames.ItemArray != null) {
-						foreach (DB_t_user_items itemId in ServerAPIController.ResponseGames.ItemArray) {
+					if (ResponseGames.ItemArray != null) {
+						foreach (DB_t_user_items itemId in ResponseGames.ItemArray) {
 							// Item ids are gathered in slot order; ItemSelected must line up index
 							// for index with ItemArray.
-							if (ServerAPIController.ResponseGames.ItemSelected[index2]) {
+							if (ResponseGames.ItemSelected[index2]) {
 								itemIdList.Add(itemId.item_id);
 							} index2++;
 						}
@@ -3649,24 +3649,24 @@ public class SceneControllerGame : SceneController
 				this.CheckFooter();
 				this.CheckCloseAll("Btn_Back", "OptionCom", false);
 				if (this.CheckOverlay("Btn_Chara_Info", "CharacterInformation", true)) {
-					SelectedCharacter = ServerAPIController.ResponseOptionsGetCharaList.TUserChara[Grid];
+					SelectedCharacter = ResponseOptionsGetCharaList.TUserChara[Grid];
 				}
 				if (this.CheckFlagOnce("Btn_Asc") || this.CheckFlagOnce("Btn_Desc")) {
 					CharacterListSortDirection++;
 					CharacterListSortDirection %= 2;
-					Grid = SceneProcess.SortCharacterList(ServerAPIController.ResponseOptionsGetCharaList.TUserChara, Grid,
+					Grid = SceneProcess.SortCharacterList(ResponseOptionsGetCharaList.TUserChara, Grid,
 						CharacterListSortCondition, CharacterListSortDirection);
 					this.ScrollGridTarget("Wrap_Windows", "Element");
-					SceneProcess.CharacterListGridChange(ServerAPIController.ResponseOptionsGetCharaList.TUserChara, true);
+					SceneProcess.CharacterListGridChange(ResponseOptionsGetCharaList.TUserChara, true);
 					SoundController.PlayOneShot("se001");
 				}
 				if (this.CheckFlagOnce("Btn_Name") || this.CheckFlagOnce("Btn_Chara_Lv") || this.CheckFlagOnce("Btn_Skill_Learn")) {
 					CharacterListSortCondition++;
 					CharacterListSortCondition %= 3;
-					Grid = SceneProcess.SortCharacterList(ServerAPIController.ResponseOptionsGetCharaList.TUserChara, Grid,
+					Grid = SceneProcess.SortCharacterList(ResponseOptionsGetCharaList.TUserChara, Grid,
 						CharacterListSortCondition, CharacterListSortDirection);
 					this.ScrollGridTarget("Wrap_Windows", "Element");
-					SceneProcess.CharacterListGridChange(ServerAPIController.ResponseOptionsGetCharaList.TUserChara, true);
+					SceneProcess.CharacterListGridChange(ResponseOptionsGetCharaList.TUserChara, true);
 					SoundController.PlayOneShot("se001");
 				}
 				{
@@ -3703,10 +3703,10 @@ public class SceneControllerGame : SceneController
 		        } for (int index = GridMin; index <= GridMax; index++) {
 					if (this.CheckFlagOnce("Element" + index)) {
 						Grid = index;
-						if (ServerAPIController.ResponseOptionsGetCharaList.TUserChara[index].new_flg != 0) {
-							ServerAPIController.OptionsFirstView(Preferences.UserId, Preferences.DeviceId, ServerAPIController.ResponseOptionsGetCharaList.TUserChara[index].character_id);
+						if (ResponseOptionsGetCharaList.TUserChara[index].new_flg != 0) {
+							ServerAPIController.OptionsFirstView(Preferences.UserId, Preferences.DeviceId, ResponseOptionsGetCharaList.TUserChara[index].character_id);
 						}
-						SceneProcess.CharacterListGridChange(ServerAPIController.ResponseOptionsGetCharaList.TUserChara, false);
+						SceneProcess.CharacterListGridChange(ResponseOptionsGetCharaList.TUserChara, false);
 						SoundController.PlayOneShot("se001");
 					}
 				} if (this.CheckAnimatorFinishAll()) ModeExit = true;
@@ -3751,21 +3751,21 @@ public class SceneControllerGame : SceneController
 				this.CheckKeyEscape("Btn_Top");
 				this.CheckHeader();
 				this.CheckFooter();
-				if (ServerAPIController.ResponseGachasGetList.GachaInfoNormal.ticket_num > 0) {
+				if (ResponseGachasGetList.GachaInfoNormal.ticket_num > 0) {
 					if (this.CheckOverlay("Btn_Gacha_Ticket", "GachaConfirm", true)) {
 						SelectedGacha = 0;
 					}
-				} else if (ServerAPIController.ResponseGachasGetList.GachaInfoNormal.virtual_price <= ServerAPIController.ResponseMypages.TUser.coin) {
+				} else if (ResponseGachasGetList.GachaInfoNormal.virtual_price <= ResponseMypages.TUser.coin) {
 					if (this.CheckOverlay("Btn_Gacha_Coin", "GachaConfirm", true)) {
 						SelectedGacha = 0;
 					}
 				} else {
 					this.CheckOverlay("Btn_Gacha_Coin", "GachaLessCoin", true);
-				} if (ServerAPIController.ResponseGachasGetList.GachaInfoPremium.ticket_num > 0) {
+				} if (ResponseGachasGetList.GachaInfoPremium.ticket_num > 0) {
 					if (this.CheckOverlay("Btn_Premire_Ticket", "GachaConfirm", true)) {
 						SelectedGacha = 1;
 					}
-				} else if (ServerAPIController.ResponseGachasGetList.GachaInfoPremium.virtual_price <= ServerAPIController.ResponseMypages.TUser.coin) {
+				} else if (ResponseGachasGetList.GachaInfoPremium.virtual_price <= ResponseMypages.TUser.coin) {
 					if (this.CheckOverlay("Btn_Premire_Coin", "GachaConfirm", true)) {
 						SelectedGacha = 1;
 					}
@@ -3808,7 +3808,7 @@ public class SceneControllerGame : SceneController
 			
 			case "GachaNormalCom":
 				if (ModeTimer == 0) {
-					ServerAPIController.GachasExecute(Preferences.UserId, Preferences.DeviceId, ServerAPIController.ResponseGachasGetList.GachaInfoNormal.gacha_id);
+					ServerAPIController.GachasExecute(Preferences.UserId, Preferences.DeviceId, ResponseGachasGetList.GachaInfoNormal.gacha_id);
 					SelectedValue = 0;
 					SelectedValue2 = 0;
 				}
@@ -3834,7 +3834,7 @@ public class SceneControllerGame : SceneController
 				
 			case "GachaPremiumCom":
 				if (ModeTimer == 0) {
-					ServerAPIController.GachasExecute(Preferences.UserId, Preferences.DeviceId, ServerAPIController.ResponseGachasGetList.GachaInfoPremium.gacha_id);
+					ServerAPIController.GachasExecute(Preferences.UserId, Preferences.DeviceId, ResponseGachasGetList.GachaInfoPremium.gacha_id);
 					SelectedValue = 1;
 					SelectedValue2 = 0;
 				}
@@ -3866,7 +3866,7 @@ public class SceneControllerGame : SceneController
 					} else {
 						StartCoroutine(SoundController.PlayOneShot("se006", 2.8f));
 					}
-					StartCoroutine(SoundController.PlayVoiceSituation("CharacterInformation", ServerAPIController.ResponseGachasExecute.GachaResult.character_id, 3.3f));
+					StartCoroutine(SoundController.PlayVoiceSituation("CharacterInformation", ResponseGachasExecute.GachaResult.character_id, 3.3f));
 				}
 				this.CheckKeyEscape("Btn_Close");
 				this.CheckCloseAll("Btn_Close", "GachaCom", true);
@@ -3881,7 +3881,7 @@ public class SceneControllerGame : SceneController
 					} else {
 						StartCoroutine(SoundController.PlayOneShot("se006", 2.8f));
 					}
-					StartCoroutine(SoundController.PlayVoiceSituation("CharacterInformation", ServerAPIController.ResponseGachasExecute.GachaResult.character_id, 3.3f));
+					StartCoroutine(SoundController.PlayVoiceSituation("CharacterInformation", ResponseGachasExecute.GachaResult.character_id, 3.3f));
 				}
 				if (ModeTimer == 230) {
 					SoundController.PlayOneShot("se014");
@@ -3954,7 +3954,7 @@ public class SceneControllerGame : SceneController
 							// configured percentage of the weekly best. With a best of 10,000 and
 							// a ratio of 80, a score above 8,000 qualifies; this is integer maths,
 							// so the product is divided by 100 last.
-							continueConditionMatched = GameController.RoundScore > ServerAPIController.ResponseGamesStart.TUser.weekly_high_score * Config.DefineHighScoreSoonReachRatio / 100;
+							continueConditionMatched = GameController.RoundScore > ResponseGamesStart.TUser.weekly_high_score * Config.DefineHighScoreSoonReachRatio / 100;
 							break;
 						case GameTypeInvasion:
 							// An invasion round offers a continue while any titan that appeared is
@@ -4152,7 +4152,7 @@ public class SceneControllerGame : SceneController
 				}
 				this.FlashKeyEscape();
 				if (ModeTimer == 30) {
-					int caseCount = ServerAPIController.ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
+					int caseCount = ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
 					// The winning box is picked at random from all character boxes; caseCount 5
 					// and any other count use different lottery layouts.
 					SelectedValue = UnityEngine.Random.Range(0, caseCount);
@@ -4166,7 +4166,7 @@ public class SceneControllerGame : SceneController
 			
 			case "GameLastBonusSkillLottery5":
 				{
-					int caseCount = ServerAPIController.ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
+					int caseCount = ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
 					if (ModeTimer == 0) {
 						WorkListInt = new List<int>();
 						// The losing boxes get shuffled close times 6 frames apart from frame 30,
@@ -4195,7 +4195,7 @@ public class SceneControllerGame : SceneController
 				if (ModeTimer == 0) {
 					GameController.MakeLastBonusSkillBlockList();
 					SoundController.PlayOneShot("se062");
-					SoundController.PlayVoiceSituation("GameLastBonusSkillExit", ServerAPIController.ResponseGamesStart.Block.CharaBlockInfo.CharaArray[SelectedValue].character_id);
+					SoundController.PlayVoiceSituation("GameLastBonusSkillExit", ResponseGamesStart.Block.CharaBlockInfo.CharaArray[SelectedValue].character_id);
 				}
 				this.FlashKeyEscape();
 				// ModeTime is in seconds. Each step fires on the frame it crosses a threshold:
@@ -4209,7 +4209,7 @@ public class SceneControllerGame : SceneController
 			
 			case "GameLastBonusSkillLottery4":
 				{
-					int caseCount = ServerAPIController.ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
+					int caseCount = ResponseGamesStart.Block.CharaBlockInfo.CharaArray.Count;
 					if (ModeTimer == 0) {
 						WorkListInt = new List<int>();
 						// With four boxes the close times are spaced 10 frames apart, at 30, 40
@@ -4236,7 +4236,7 @@ public class SceneControllerGame : SceneController
 				if (ModeTimer == 0) {
 					GameController.MakeLastBonusSkillBlockList();
 					SoundController.PlayOneShot("se062");
-					SoundController.PlayVoiceSituation("GameLastBonusSkillExit", ServerAPIController.ResponseGamesStart.Block.CharaBlockInfo.CharaArray[SelectedValue].character_id);
+					SoundController.PlayVoiceSituation("GameLastBonusSkillExit", ResponseGamesStart.Block.CharaBlockInfo.CharaArray[SelectedValue].character_id);
 				}
 				this.FlashKeyEscape();
 				if (ModeTimeOld < 1.0f && ModeTime >= 1.0f) {
@@ -4343,7 +4343,7 @@ public class SceneControllerGame : SceneController
 					} else if (this.CheckDailyMissionReward()) {
 						// The daily mission number selects its screen; only numbers 1 to 3 have
 						// cases.
-						modeNext = "GameDailyMissionReward" + ServerAPIController.ResponseGamesResult.Result.DailyMissionInfo.no;
+						modeNext = "GameDailyMissionReward" + ResponseGamesResult.Result.DailyMissionInfo.no;
 					} else if (this.CheckPanelMissionReward()) {
 						modeNext = "GamePanelMissionReward";
 					} else if (this.CheckScoreBonusUp()) {
@@ -4364,7 +4364,7 @@ public class SceneControllerGame : SceneController
 					if (this.CheckScoreRankUp()) {
 						modeNext = "GameScoreRankUp";
 					} else if (this.CheckDailyMissionReward()) {
-						modeNext = "GameDailyMissionReward" + ServerAPIController.ResponseGamesResult.Result.DailyMissionInfo.no;
+						modeNext = "GameDailyMissionReward" + ResponseGamesResult.Result.DailyMissionInfo.no;
 					} else if (this.CheckPanelMissionReward()) {
 						modeNext = "GamePanelMissionReward";
 					} else if (this.CheckScoreBonusUp()) {
@@ -4387,7 +4387,7 @@ public class SceneControllerGame : SceneController
 			case "GameScoreRankUp":
 				if (ModeTimer == 0) {
 					if (this.CheckDailyMissionReward()) {
-						modeNext = "GameDailyMissionReward" + ServerAPIController.ResponseGamesResult.Result.DailyMissionInfo.no;
+						modeNext = "GameDailyMissionReward" + ResponseGamesResult.Result.DailyMissionInfo.no;
 					} else if (this.CheckPanelMissionReward()) {
 						modeNext = "GamePanelMissionReward";
 					} else if (this.CheckScoreBonusUp()) {
@@ -4468,11 +4468,11 @@ public class SceneControllerGame : SceneController
 				if (ModeTimer == 0) {
 					// Item category "it007" gives the diamond reward screen and "it008" the coin
 					// screen. Any new skills are shown after either of them.
-					if (ServerAPIController.ResponseGamesResult.Result.RecordInfo.UserLevelInfo.item_category == "it007") {
+					if (ResponseGamesResult.Result.RecordInfo.UserLevelInfo.item_category == "it007") {
 						modeNext = "GameUserRankUpRewardDiamond";
-					} else if (ServerAPIController.ResponseGamesResult.Result.RecordInfo.UserLevelInfo.item_category == "it008") {
+					} else if (ResponseGamesResult.Result.RecordInfo.UserLevelInfo.item_category == "it008") {
 						modeNext = "GameUserRankUpRewardCoin";
-					} else if (ServerAPIController.ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
+					} else if (ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
 						modeNext = "GameUserRankUpRewardSkill";
 					} else {
 						modeNext = "GameExit";
@@ -4489,7 +4489,7 @@ public class SceneControllerGame : SceneController
 			
 			case "GameUserRankUpRewardDiamond":
 				if (ModeTimer == 0) {
-					if (ServerAPIController.ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
+					if (ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
 						modeNext = "GameUserRankUpRewardSkill";
 					} else {
 						modeNext = "GameExit";
@@ -4502,7 +4502,7 @@ public class SceneControllerGame : SceneController
 			
 			case "GameUserRankUpRewardCoin":
 				if (ModeTimer == 0) {
-					if (ServerAPIController.ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
+					if (ResponseGamesResult.Result.SkillLevelInfo.NewSkillArray.Count > 0) {
 						modeNext = "GameUserRankUpRewardSkill";
 					} else {
 						modeNext = "GameExit";
@@ -4720,17 +4720,17 @@ public class SceneControllerGame : SceneController
 	
 	private bool CheckLoginBonusDaily()
 	{
-		return ServerAPIController.ResponseLogins.LoginBonusDaily != null;
+		return ResponseLogins.LoginBonusDaily != null;
 	}
 	
 	private bool CheckLoginBonusTotal()
 	{
-		return ServerAPIController.ResponseLogins.LoginBonusTotal != null;
+		return ResponseLogins.LoginBonusTotal != null;
 	}
 	
 	private bool CheckLoginBonusLimited()
 	{
-		return ServerAPIController.ResponseLogins.LoginBonusLimited != null;
+		return ResponseLogins.LoginBonusLimited != null;
 	}
 	
 	/// <summary>
@@ -4739,10 +4739,10 @@ public class SceneControllerGame : SceneController
 	/// </summary>
 	private int CheckLoginBonusMonthly()
 	{
-		if (ServerAPIController.ResponseLogins.LoginBonusMonthly == null) {
+		if (ResponseLogins.LoginBonusMonthly == null) {
 			return 0;
 		}
-		if (ServerAPIController.ResponseLogins.LoginBonusMonthly.bonus_count <= 9) {
+		if (ResponseLogins.LoginBonusMonthly.bonus_count <= 9) {
 			return 1;
 		} else {
 			return 2;
@@ -4751,32 +4751,32 @@ public class SceneControllerGame : SceneController
 	
 	private bool CheckHighScore()
 	{
-		return ServerAPIController.ResponseGamesResult.Result.RecordInfo.weekly_high_score_flg != 0;
+		return ResponseGamesResult.Result.RecordInfo.weekly_high_score_flg != 0;
 	}
 	
 	private bool CheckScoreRankUp()
 	{
-		return ServerAPIController.ResponseGamesResult.Result.RecordInfo.ranking_flg != 0;
+		return ResponseGamesResult.Result.RecordInfo.ranking_flg != 0;
 	}
 	
 	private bool CheckDailyMissionReward()
 	{
-		return ServerAPIController.ResponseGamesResult.Result.DailyMissionInfo.no != 0;
+		return ResponseGamesResult.Result.DailyMissionInfo.no != 0;
 	}
 	
 	private bool CheckPanelMissionReward()
 	{
-		return ServerAPIController.ResponseGamesResult.NewlyOpenedPanelCount > 0;
+		return ResponseGamesResult.NewlyOpenedPanelCount > 0;
 	}
 	
 	private bool CheckScoreBonusUp()
 	{
-		return ServerAPIController.ResponseGamesResult.Result.RecordInfo.subjugation_flg != 0;
+		return ResponseGamesResult.Result.RecordInfo.subjugation_flg != 0;
 	}
 	
 	private bool CheckUserRankUp()
 	{
-		return ServerAPIController.ResponseGamesResult.Result.RecordInfo.UserLevelInfo.level_up_flg != 0;
+		return ResponseGamesResult.Result.RecordInfo.UserLevelInfo.level_up_flg != 0;
 	}
 	
 	private void InitializeRankingRegist()
@@ -4830,7 +4830,7 @@ public class SceneControllerGame : SceneController
 				string token = "Gacha_Nomal_Exit";
 				if (SelectedValue == 1) token = "Gacha_Premium_Exit";
 				if (GameObject.Find(pageName).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash(token)) {
-					if (ServerAPIController.ResponseGachasExecute.GachaResult.new_flg == 1) {
+					if (ResponseGachasExecute.GachaResult.new_flg == 1) {
 						ExitMode("GachaResult");
 					} else {
 						ExitMode("GachaResultLevelUp");
@@ -4939,7 +4939,7 @@ public class SceneControllerGame : SceneController
 		// character.
 		if (Mode != "SupporterList" && this.CheckCloseAll("Btn_Supporter", "SupporterListCom", true)) {
 			ModeReturn = string.Empty;
-			DefaultCharacterId = ServerAPIController.ResponseMypages.TUser.MainCharaInfo.character_id;
+			DefaultCharacterId = ResponseMypages.TUser.MainCharaInfo.character_id;
 			status = true;
 		}
 		if (Mode != "Gacha" && this.CheckCloseAll("Btn_Gacha", "GachaCom", true)) {

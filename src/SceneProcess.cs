@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Debug = UnityEngine.Debug;
-
 /// <summary>
 /// Class that represents a scene.
 /// </summary>
@@ -2342,7 +2340,7 @@ public class SceneProcess : MonoBehaviour
           // ModeTimer grows by whole steps, so the float test against 0 matches every third tick.
           if (ratio < 1.0f && SceneController.Current.ModeTimer % 3 == 0)
           {
-            StartCoroutine(SoundController.PlayOneShot("se108"));
+            SoundController.PlayOneShot("se108");
           }
           prefix = "Page_Puzzle_Result/Wrap_Contents";
           // The product is a float, so the "#,0" format rounds it to a whole number.

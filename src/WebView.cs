@@ -73,16 +73,15 @@ public class WebView : MonoBehaviour {
     /// </summary>
     public void SetMargins(Vector2 position, Vector2 hit)
     {
-        // Whether this divides as integers or floats depends on the type of
-        // GameCamera.DisplayHeight.
-        float ratio = Screen.height / GameCamera.DisplayHeight;
+        // UICamera.DisplayHeight is a float, so this divides as floats.
+        float ratio = Screen.height / UICamera.DisplayHeight;
 
         // The top margin is the distance from the display's top edge down to the area's top edge,
         // position.y + hit.y.
-        int top = (int)((GameCamera.DisplayHeight / 2f - (position.y + hit.y) * 100f) * ratio);
-        int bottom = (int)((GameCamera.DisplayHeight / 2f + (position.y - hit.y) * 100f) * ratio);
-        int right = (int)((GameCamera.DisplayWidth / 2f - (position.x + hit.x) * 100f) * ratio);
-        int left = (int)((GameCamera.DisplayWidth / 2f + (position.x - hit.x) * 100f) * ratio);
+        int top = (int)((UICamera.DisplayHeight / 2f - (position.y + hit.y) * 100f) * ratio);
+        int bottom = (int)((UICamera.DisplayHeight / 2f + (position.y - hit.y) * 100f) * ratio);
+        int right = (int)((UICamera.DisplayWidth / 2f - (position.x + hit.x) * 100f) * ratio);
+        int left = (int)((UICamera.DisplayWidth / 2f + (position.x - hit.x) * 100f) * ratio);
         webViewObject.SetMargins(left, top, right, bottom);
     }
 
