@@ -503,7 +503,8 @@ public class AssetController : MonoBehaviour
 				else if (completed == true)
 				{
 					/* ムービー更新 */
-					MovieUpdated = this.name == "movie";
+					if (assetUpdate[assetNumber].Key == "res07")
+						MovieUpdated = true;
 
 					//WWW進行タイマー
 					wwwProgress = 0.0f;

@@ -45,7 +45,7 @@ public class Loading : MonoBehaviour {
 		// enableOld holds the previous frame's state, so a change between frames can be detected.
 		enableOld = enable;
 		enable = display;
-		instance.GetComponent<Renderer>().enabled = true;
+		instance.GetComponent<Renderer>().enabled = enable;
 			
 		Color c = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		// Alpha swings between 0.5 and 1 over 40 frames; c is not applied to any renderer here.
@@ -71,7 +71,7 @@ public class Loading : MonoBehaviour {
 			return(false);
 		}
 		else {
-			// Returns the renderer state, which Update always sets to true, not the display flag.
+			// Returns the renderer state, which Update sets from the display flag each frame.
 			return(instance.GetComponent<Renderer>().enabled);
 		}
 	}

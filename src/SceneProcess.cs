@@ -148,7 +148,7 @@ public class SceneProcess : MonoBehaviour
     {
       case "Title":
         Utility.SetGameObjectText("Title/Page_Tuto_Title/Info_Ver/Num_General", CommonController.GetVersion());
-        Utility.SetGameObjectText("Title/Page_Tuto_Title/User_ID/Num_General ", Preferences.UserId);
+        Utility.SetGameObjectText("Title/Page_Tuto_Title/User_ID/Num_General", Preferences.UserId);
         // The user ID row is shown only once ProgressLevel has reached 2.
         Utility.ActivateGameObject("Title/Page_Tuto_Title", "User_ID", SceneController.ProgressLevel >= 2);
         break;

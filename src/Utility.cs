@@ -34,7 +34,7 @@ public static class Utility
 	//
 	// 入力文字の判定に使うフォント
 	private static List<Font> fontList;
-	private static string[] fontName = new string[] { "Font/UIFont", "Font/SystemFont" };
+	private static string[] fontName = new string[] { "Font/UIFont" };
 
 	//
 	// スプライト

@@ -1,0 +1,66 @@
+// Sign-up, login and my page: Entries/, Logins/, Mypages/.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using static GameServer.Reply;
+
+namespace GameServer
+{
+	public static class AccountApi
+	{
+		public static void Register(Server server)
+		{
+			server.Handle("Entries", (user, request) => {
+				User created = server.Users.Create();
+				return D("TUser", D("user_id", created.Id, "device_id", created.DeviceId));
+			});
+			server.Handle("Logins", (user, request) => Login(user));
+			server.Handle("Mypages", (user, request) => MyPage(user));
+		}
+
+		// The first login of a day moves the daily and total login bonuses on.
+		static object Login(User user)
+		{
+			List<object> bonuses = new List<object>();
+			if(user.LastLogin.Date < DateTime.Now.Date) {
+				user.DailyBonusCount = user.DailyBonusCount % 7 + 1;
+				user.TotalLoginCount++;
+				bonuses.Add(D("login_bonus_id", "dlb", "bonus_count", user.DailyBonusCount, "BonusItemArray", new List<object> {
+					D("present_id", "it008", "present_category", "it", "present_num", 100 * user.DailyBonusCount, "count", user.DailyBonusCount),
+				}));
+			}
+			user.LastLogin = DateTime.Now;
+			return D(
+				"TUser", TUser(user,
+					"name", user.Name, "level", user.Level, "exp", user.Exp, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge,
+					"ProgressInfo", D("progression_id", "pr001", "progression_value", user.Progress, "complete_flg", user.Progress >= 3 ? 1 : 0),
+					"MainCharaInfo", D("character_id", user.MainCharacter, "level", user.Characters[user.MainCharacter].Level),
+					"SubCharaInfo", D("character_id", user.SubCharacter ?? string.Empty, "level", user.SubCharacter == null ? 0 : user.Characters[user.SubCharacter].Level)),
+				"LoginBonusArray", bonuses,
+				"RankingBonusArray", new List<object>());
+		}
+
+		static object MyPage(User user)
+		{
+			OwnedCharacter main = user.Characters[user.MainCharacter];
+			OwnedCharacter sub = user.SubCharacter == null ? null : user.Characters[user.SubCharacter];
+			List<object> abilities = Abilities(main, "supporter_no", 1);
+			if(sub != null) abilities.AddRange(Abilities(sub, "supporter_no", 2));
+			return D(
+				"TUser", TUser(user,
+					"name", user.Name, "level", user.Level, "exp", user.Exp, "weekly_high_score", user.WeeklyHighScore,
+					"MainCharaInfo", D("character_id", main.Id, "level", main.Level),
+					"SubCharaInfo", D("character_id", sub == null ? string.Empty : sub.Id, "level", sub == null ? 0 : sub.Level),
+					"SkillInfo", D("skill_id", user.SkillTypeId + "01", "skill_level", 1, "skill_max_lv", 10, "special_skill_level", 1, "special_skill_flg", 0, "skill_exp", 0),
+					"skin_id", user.SkinId, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge, "sound_bgm", 1, "sound_se", 1),
+				"friend_count_app", 0,
+				"present_count_close", 0,
+				"mission_flg", 0,
+				"daily_mission_flg", 0,
+				"event_flg", 0,
+				"store_review_flg", 0,
+				"AbilityArray", abilities,
+				"MarqueeArray", new List<object> { "ようこそ！" });
+		}
+	}
+}

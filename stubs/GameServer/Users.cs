@@ -1,0 +1,112 @@
+// The server's users, kept in memory while it runs: each sign-up issues a user id and a device id.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace GameServer
+{
+	public class OwnedCharacter
+	{
+		public string Id;
+		public int Level = 1;
+		public int LevelExp;
+		public int LevelLimitRelease;
+		public int SkillLevel = 1;
+		public int SkillExp;
+		public bool New = true;
+	}
+
+	public class User
+	{
+		// Stamina: at most 5, one point back every 300 s.
+		public const int HpMax = 5;
+		public const int HpRecoverSecond = 300;
+
+		public string Id;
+		public string DeviceId;
+		public string Name = string.Empty;
+		public int Level = 1;
+		public int Exp;
+		public int Coin = 3000;
+		public int CoinCharge;
+		public int Diamond = 50;
+		public int DiamondCharge;
+		public int Hp = HpMax;
+		public long HpTimestamp;
+		public int Progress;
+		public string MainCharacter;
+		public string SubCharacter;
+		public string SkillTypeId = "skl101";
+		public string SkinId = "skn001";
+		public List<string> Skins = new List<string> { "skn001" };
+		public Dictionary<string, OwnedCharacter> Characters = new Dictionary<string, OwnedCharacter>();
+		public int WeeklyHighScore;
+		public int HighScore;
+		public DateTime LastLogin;
+		public int DailyBonusCount;
+		public int TotalLoginCount;
+
+		public static long Now()
+		{
+			return DateTimeOffset.Now.ToUnixTimeSeconds();
+		}
+
+		// Stamina recovers with time; the timestamp is when the point now recovering started.
+		public void RecoverHp()
+		{
+			long now = Now();
+			if(Hp >= HpMax) {
+				HpTimestamp = now;
+				return;
+			}
+			while(Hp < HpMax && now - HpTimestamp >= HpRecoverSecond) {
+				Hp++;
+				HpTimestamp += HpRecoverSecond;
+			}
+			if(Hp >= HpMax) HpTimestamp = now;
+		}
+	}
+
+	public class Users
+	{
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+		Dictionary<string, User> users = new Dictionary<string, User>();
+		int next = 100000001;
+		string file;
+
+		// Reads the users a file kept, and keeps them there from now on.
+		public void Load(string path)
+		{
+			file = path;
+			if(file == null || !File.Exists(file)) return;
+			users = JsonSerializer.Deserialize<Dictionary<string, User>>(File.ReadAllText(file), options);
+			foreach(string id in users.Keys) next = Math.Max(next, int.Parse(id) + 1);
+		}
+
+		public void Save()
+		{
+			if(file != null) File.WriteAllText(file, JsonSerializer.Serialize(users, options));
+		}
+
+		public User Create()
+		{
+			User user = new User { Id = (next++).ToString(), DeviceId = Guid.NewGuid().ToString("N"), HpTimestamp = User.Now() };
+			foreach(string id in GameData.StarterCharacters) user.Characters[id] = new OwnedCharacter { Id = id };
+			user.MainCharacter = GameData.StarterCharacters[0];
+			user.SubCharacter = GameData.StarterCharacters[1];
+			users[user.Id] = user;
+			return user;
+		}
+
+		public User Find(string id)
+		{
+			return id != null && users.TryGetValue(id, out User user) ? user : null;
+		}
+
+		public IEnumerable<User> All
+		{
+			get { return users.Values; }
+		}
+	}
+}
