@@ -1000,9 +1000,9 @@ public class GameController : MonoBehaviour
 	// スコア、時間、コイン、ゲージ
 	private static void DisplayHud()
 	{
-		Utility.SetGameObjectText("Page_Puzzle/Wrap_Score/Num_General", string.Format("{0:#,0}", RoundScore));
-		Utility.SetGameObjectText("Page_Puzzle/Wrap_Time/Num_General", Mathf.CeilToInt(RoundTimer));
-		Utility.SetGameObjectText("Page_Puzzle/Wrap_Coin/Num_General", string.Format("{0:#,0}", roundCoin));
+		Utility.SetGameObjectText("Page_Puzzle/Wrap_Puzzle_Score/Num_General", string.Format("{0:#,0}", RoundScore));
+		Utility.SetGameObjectText("Page_Puzzle/Wrap_Puzzle_Time/Num_General", Mathf.CeilToInt(RoundTimer));
+		Utility.SetGameObjectText("Page_Puzzle/Wrap_Puzzle_Coin/Num_General", string.Format("{0:#,0}", roundCoin));
 		Utility.SetGameObjectFillAmount("Page_Puzzle/Gauge_Fever", (int)(RoundFeverCharge * 100.0f));
 		Utility.SetGameObjectFillAmount("Page_Puzzle/Btn_Gauge_Skillattack/Gauge_Skill", (int)(RoundSkillCharge * 100.0f));
 	}

@@ -127,8 +127,7 @@ public class ServerAPIController : MonoBehaviour
 		client.Timeout = 10.0f;
 		
 		serverAPI.Initialize(client);
-		// This overload also clears Retry and Stop. The JSON overload below leaves them as they
-		// were.
+		// Both overloads also clear Retry and Stop.
 		Retry = Stop = Error = TimeOut = Completed = false;
 		ErrorCode = 0;
 	}
@@ -160,8 +159,9 @@ public class ServerAPIController : MonoBehaviour
 		client.AddBinaryData(System.Text.Encoding.UTF8.GetBytes(json));
 		
 		serverAPI.Initialize(client);
-		// Retry and Stop are not reset here. Values from an earlier request carry over.
-		Error = TimeOut = Completed = false;
+		// Like the body-less overload, this clears Retry and Stop too, so a retry asked by an
+		// earlier reply does not carry over.
+		Retry = Stop = Error = TimeOut = Completed = false;
 		ErrorCode = 0;
 	}
 

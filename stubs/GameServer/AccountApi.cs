@@ -1,4 +1,5 @@
-// Sign-up, login and my page: Entries/, Logins/, Mypages/.
+// Sign-up, login, progress, names and my page: Entries/, Logins/, Progresses/saveData/,
+// Options/executeChangeUserName/, Mypages/.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -16,6 +17,23 @@ namespace GameServer
 			});
 			server.Handle("Logins", (user, request) => Login(user));
 			server.Handle("Mypages", (user, request) => MyPage(user));
+			server.Handle("Progresses/saveData", (user, request) => {
+				if(Text(request, "progression_id") == "pr001") user.Progress = Int(request, "progression_value");
+				return D("TUser", TUser(user, "ProgressInfo", D("progression_id", "pr001", "progression_value", user.Progress, "complete_flg", user.Progress >= 3 ? 1 : 0)));
+			});
+			server.Handle("Options/executeChangeUserName", (user, request) => {
+				user.Name = AcceptName(Text(request, "user_name"));
+				return D("TUser", TUser(user, "name", user.Name));
+			});
+		}
+
+		// A name is 1 to 10 characters, not only spaces; another asks the player to enter it again.
+		public const int NameLengthMax = 10;
+
+		static string AcceptName(string name)
+		{
+			if(name.Trim().Length == 0 || name.Length > NameLengthMax) throw new ApiError(4030, "その名前は使用できません。");
+			return name;
 		}
 
 		// The first login of a day moves the daily and total login bonuses on.

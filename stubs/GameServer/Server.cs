@@ -38,6 +38,8 @@ namespace GameServer
 		public string AppVersion = "1.0.6";
 		public string Maintenance;
 		public string Notice;
+		// While set, the server is unreachable: every call fails at the transport (HTTP 503).
+		public bool Offline;
 		// Every endpoint and asset the client asked for, in order.
 		public readonly List<string> Calls = new List<string>();
 
@@ -46,6 +48,8 @@ namespace GameServer
 			Port = port;
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			AccountApi.Register(this);
+			GameApi.Register(this);
+			GachaApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)
@@ -96,6 +100,11 @@ namespace GameServer
 				byte[] file = Assets.Get(path.Substring("/assets/".Length));
 				if(file == null) context.Response.StatusCode = 404;
 				else context.Response.OutputStream.Write(file, 0, file.Length);
+				context.Response.Close();
+				return;
+			}
+			if(Offline) {
+				context.Response.StatusCode = 503;
 				context.Response.Close();
 				return;
 			}

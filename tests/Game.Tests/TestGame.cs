@@ -91,6 +91,77 @@ namespace Game.Tests
 			Assert.True(Host.Tap(path), "no button " + path + " in mode " + Host.Mode + "\n" + Host.Show());
 		}
 
+		public void Type(string path, string text)
+		{
+			Assert.True(Host.Type(path, text), "no input field " + path + " in mode " + Host.Mode);
+		}
+
+		// A new phone's first start, up to the title.
+		public void StartToTitle()
+		{
+			Start();
+			RunUntil("Title");
+		}
+
+		// A user past the terms and the name, in the tutorial's practice round.
+		public void StartPracticeRound()
+		{
+			StartToTitle();
+			User.Progress = 2;
+			User.Name = "テスト兵士";
+			Start();
+			RunUntil("Title");
+			Tap("Btn_Text_TapToStart");
+			RunUntil("Tutorial00");
+			Tap("Btn_Next");
+			RunUntil("Tutorial01");
+			Tap("Btn_Next");
+			RunUntil("Tutorial02");
+			Tap("Btn_Play_Way");
+			for(int page = 3; page <= 11; page++) {
+				RunUntil(string.Format("Tutorial{0:00}", page));
+				Tap("Btn_Next");
+			}
+			RunUntil("GameTutorial00");
+			Tap("Btn_Next");
+			RunUntil("Game");
+		}
+
+		// Same-kind blocks that link one to the next, count of them, from the round's field.
+		public List<Block> FindChain(int count)
+		{
+			List<Block> field = GameController.BlockList.Where(b => b.Size < 2 && b.Touchable && !b.CheckBreaking()).ToList();
+			foreach(Block start in field) {
+				List<Block> path = Extend(new List<Block> { start }, field, count);
+				if(path != null) return path;
+			}
+			return null;
+		}
+
+		static List<Block> Extend(List<Block> path, List<Block> field, int count)
+		{
+			if(path.Count == count) return path;
+			Block lead = path[path.Count - 1];
+			foreach(Block next in field) {
+				if(path.Contains(next) || next.Type != lead.Type || next.TitanType != lead.TitanType) continue;
+				if(Vector2.Distance(lead.transform.position, next.transform.position) > lead.Distance + next.Distance) continue;
+				List<Block> longer = Extend(new List<Block>(path) { next }, field, count);
+				if(longer != null) return longer;
+			}
+			return null;
+		}
+
+		// A finger drawn across the blocks, in order, then lifted.
+		public void Drag(List<Block> blocks)
+		{
+			for(int i = 0; i < blocks.Count; i++) {
+				Vector3 point = SceneController.CameraGame.WorldToScreenPoint(blocks[i].transform.position);
+				if(i == 0) Host.Touch(point.x, point.y);
+				else Host.Move(point.x, point.y);
+			}
+			Host.Release();
+		}
+
 		public string Text(string path)
 		{
 			GameObject target = Host.Find(path);

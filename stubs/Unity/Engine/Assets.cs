@@ -15,7 +15,8 @@
 //                               Animator with its controller Animator[State,Trigger>State,
 //                               State~State] (the first plain state is where it starts; a
 //                               trigger leads to a state; '~' names the state that follows by
-//                               itself), Camera[orthographicSize], "inactive" and tag=Name.
+//                               itself), Camera[orthographicSize], Image[sprite name],
+//                               "inactive" and tag=Name.
 //                               Lines starting with '#' are comments.
 // A sprite or audio clip that no file describes is a blank placeholder named after its path.
 using System;
@@ -198,6 +199,7 @@ namespace UnityEngine
 			Component component = target.AddComponent(type);
 			if(component is Animator animator && args != null) animator.controller = new AnimatorController(args);
 			if(component is Camera camera && args != null) camera.orthographicSize = float.Parse(args, CultureInfo.InvariantCulture);
+			if(component is UI.Image image && args != null) image.sprite = new Sprite(args);
 		}
 	}
 
