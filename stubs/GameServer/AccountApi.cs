@@ -1,5 +1,5 @@
-// Sign-up, login, progress, names and my page: Entries/, Logins/, Progresses/saveData/,
-// Options/executeChangeUserName/, Mypages/.
+// Sign-up, login, progress, names, the top page and my page: Entries/, Logins/,
+// Progresses/saveData/, Options/executeChangeUserName/, Toppages/, Mypages/.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -17,6 +17,16 @@ namespace GameServer
 			});
 			server.Handle("Logins", (user, request) => Login(user));
 			server.Handle("Mypages", (user, request) => MyPage(user));
+			server.Handle("Toppages", (user, request) => D(
+				"TUser", TUser(user, "name", user.Name, "level", user.Level, "exp", user.Exp, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge, "sound_bgm", 1, "sound_se", 1),
+				"friend_count_app", 0,
+				"present_count_close", user.Presents.Count,
+				"TitanOnslaughtArray", server.Onslaught == null ? new List<object>() : new List<object> { server.Onslaught },
+				"BannerArray", new List<object> {
+					D("banner_id", "bn001", "banner_k", 0, "param", string.Empty),
+					D("banner_id", "bn002", "banner_k", 2, "param", "ShopDiamond"),
+					D("banner_id", "bn003", "banner_k", 2, "param", "Gacha"),
+				}));
 			server.Handle("Progresses/saveData", (user, request) => {
 				if(Text(request, "progression_id") == "pr001") user.Progress = Int(request, "progression_value");
 				return D("TUser", TUser(user, "ProgressInfo", D("progression_id", "pr001", "progression_value", user.Progress, "complete_flg", user.Progress >= 3 ? 1 : 0)));
@@ -36,16 +46,30 @@ namespace GameServer
 			return name;
 		}
 
-		// The first login of a day moves the daily and total login bonuses on.
+		// Every fifth day of logins brings the next skin.
+		const int TotalBonusDays = 5;
+
+		// The first login of a day moves the daily bonus on (a 7-day round, coins into the present
+		// box) and the total login count (a skin every TotalBonusDays days).
 		static object Login(User user)
 		{
 			List<object> bonuses = new List<object>();
 			if(user.LastLogin.Date < DateTime.Now.Date) {
 				user.DailyBonusCount = user.DailyBonusCount % 7 + 1;
 				user.TotalLoginCount++;
+				int coin = 100 * user.DailyBonusCount;
+				user.Give("it008", coin, "ログインボーナス" + user.DailyBonusCount + "日目");
 				bonuses.Add(D("login_bonus_id", "dlb", "bonus_count", user.DailyBonusCount, "BonusItemArray", new List<object> {
-					D("present_id", "it008", "present_category", "it", "present_num", 100 * user.DailyBonusCount, "count", user.DailyBonusCount),
+					D("present_id", "it008", "present_category", "it", "present_num", coin, "count", user.DailyBonusCount),
 				}));
+				int skin = user.TotalLoginCount / TotalBonusDays;
+				if(user.TotalLoginCount % TotalBonusDays == 0 && skin < GameData.Skins.Length) {
+					string skinId = GameData.Skins[skin];
+					if(!user.Skins.Contains(skinId)) user.Skins.Add(skinId);
+					bonuses.Add(D("login_bonus_id", "tlb", "bonus_count", user.TotalLoginCount, "BonusItemArray", new List<object> {
+						D("present_id", skinId, "present_category", "skn", "present_num", 1, "count", 1),
+					}));
+				}
 			}
 			user.LastLogin = DateTime.Now;
 			return D(
@@ -72,7 +96,7 @@ namespace GameServer
 					"SkillInfo", D("skill_id", user.SkillTypeId + "01", "skill_level", 1, "skill_max_lv", 10, "special_skill_level", 1, "special_skill_flg", 0, "skill_exp", 0),
 					"skin_id", user.SkinId, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge, "sound_bgm", 1, "sound_se", 1),
 				"friend_count_app", 0,
-				"present_count_close", 0,
+				"present_count_close", user.Presents.Count,
 				"mission_flg", 0,
 				"daily_mission_flg", 0,
 				"event_flg", 0,

@@ -54,6 +54,9 @@ namespace GameServer
 				}
 				foreach(string sprite in GameData.Skins.Concat(new[] { "abt001", "abt002", "abt003", "it007", "it008", "it009" })) entries[sprite] = string.Empty;
 				break;
+			case "res08":
+				foreach(string banner in new[] { "bn001", "bn002", "bn003" }) entries[banner] = string.Empty;
+				break;
 			case "res04":
 				foreach(string bgm in new[] { "bgm01002", "bgm01003", "bgm01004", "bgm02001", "bgm02002", "bgm02003", "bgm02004", "bgm02005", "bgm03001" }) entries[bgm] = string.Empty;
 				break;

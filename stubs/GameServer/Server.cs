@@ -38,6 +38,8 @@ namespace GameServer
 		public string AppVersion = "1.0.6";
 		public string Maintenance;
 		public string Notice;
+		// The invasion event running now (a TitanOnslaughtArray row), or none.
+		public Dictionary<string, object> Onslaught;
 		// While set, the server is unreachable: every call fails at the transport (HTTP 503).
 		public bool Offline;
 		// Every endpoint and asset the client asked for, in order.

@@ -17,6 +17,18 @@ namespace GameServer
 		public bool New = true;
 	}
 
+	// A present waiting in the present box: coins (it008), diamonds (it007), stamina (it009) or
+	// a character.
+	public class Present
+	{
+		public int BoxId;
+		public string PresentId;
+		public int Num;
+		public string Text;
+		public long Created;
+		public long Limit;
+	}
+
 	public class User
 	{
 		// Stamina: at most 5, one point back every 300 s.
@@ -46,6 +58,14 @@ namespace GameServer
 		public DateTime LastLogin;
 		public int DailyBonusCount;
 		public int TotalLoginCount;
+		public List<Present> Presents = new List<Present>();
+		public int NextPresentBoxId = 1;
+
+		public void Give(string presentId, int num, string text)
+		{
+			long now = Now();
+			Presents.Add(new Present { BoxId = NextPresentBoxId++, PresentId = presentId, Num = num, Text = text, Created = now, Limit = now + 30 * 24 * 3600 });
+		}
 
 		public static long Now()
 		{

@@ -51,9 +51,16 @@ namespace Player
 			return GameObject.Find(path);
 		}
 
+		// Taps a button, or flips a toggle.
 		public bool Tap(string path)
 		{
 			GameObject target = Find(path);
+			Toggle toggle = target == null ? null : target.GetComponent<Toggle>();
+			if(toggle != null) {
+				toggle.isOn = !toggle.isOn;
+				Run(1);
+				return true;
+			}
 			Button button = target == null ? null : target.GetComponent<Button>();
 			if(button == null || !button.enabled || !button.interactable) return false;
 			button.onClick.Invoke();
@@ -95,7 +102,7 @@ namespace Player
 			EngineLoop.Key(KeyCode.Escape, true);
 			Run(1);
 			EngineLoop.Key(KeyCode.Escape, false);
-			Run(1);
+			Run(2);
 		}
 
 		// Sends the app to the background and back.

@@ -103,6 +103,29 @@ namespace Game.Tests
 			RunUntil("Title");
 		}
 
+		// A user past the tutorial, back at the title on a later start; newDay makes it the first
+		// start of a day.
+		public void StartAsPlayer(bool newDay)
+		{
+			StartToTitle();
+			User.Progress = 3;
+			User.Name = "テスト兵士";
+			if(newDay) User.LastLogin = DateTime.Now.AddDays(-1);
+			Start();
+			RunUntil("Title");
+		}
+
+		// A user past the tutorial on the top page (the news and the day's bonus already seen).
+		public void StartAtTopPage()
+		{
+			StartAsPlayer(false);
+			Tap("Btn_Text_TapToStart");
+			RunUntil("News");
+			Host.Run(20);
+			Tap("Btn_Close");
+			RunUntil("TopPage");
+		}
+
 		// A user past the terms and the name, in the tutorial's practice round.
 		public void StartPracticeRound()
 		{

@@ -16,7 +16,7 @@
 //                               State~State] (the first plain state is where it starts; a
 //                               trigger leads to a state; '~' names the state that follows by
 //                               itself), Camera[orthographicSize], Image[sprite name],
-//                               "inactive" and tag=Name.
+//                               Text[text], RectTransform[width,height], "inactive" and tag=Name.
 //                               Lines starting with '#' are comments.
 // A sprite or audio clip that no file describes is a blank placeholder named after its path.
 using System;
@@ -183,6 +183,11 @@ namespace UnityEngine
 				target.selfActive = false;
 				return;
 			}
+			if(token.StartsWith("RectTransform[")) {
+				string[] size = token.Substring(14).TrimEnd(']').Split(',');
+				((RectTransform)target.transform).sizeDelta = new Vector2(float.Parse(size[0], CultureInfo.InvariantCulture), float.Parse(size[1], CultureInfo.InvariantCulture));
+				return;
+			}
 			if(token.StartsWith("tag=")) {
 				target.tag = token.Substring(4);
 				return;
@@ -200,6 +205,7 @@ namespace UnityEngine
 			if(component is Animator animator && args != null) animator.controller = new AnimatorController(args);
 			if(component is Camera camera && args != null) camera.orthographicSize = float.Parse(args, CultureInfo.InvariantCulture);
 			if(component is UI.Image image && args != null) image.sprite = new Sprite(args);
+			if(component is UI.Text text && args != null) text.text = args;
 		}
 	}
 

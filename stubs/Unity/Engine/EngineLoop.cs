@@ -138,9 +138,10 @@ namespace UnityEngine
 			return found;
 		}
 
+		// The scripts that run this frame, the newest first.
 		static IEnumerable<MonoBehaviour> Running()
 		{
-			return behaviours.ToArray().Where(b => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy);
+			return behaviours.ToArray().Reverse().Where(b => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy);
 		}
 
 		// Runs one frame.
