@@ -3186,8 +3186,7 @@ public class SceneProcess : MonoBehaviour
       {
         name = CommonController.MasterSkin[string.Format("skn{0:000}", i + 1)][0];
       }
-      // The prefix is joined to the child path with no "/" separator.
-      Utility.SetGameObjectText(prefix + "Title_Scene_W/Text_Design_Title", name);
+      Utility.SetGameObjectText(prefix + "/Title_Scene_W/Text_Design_Title", name);
       if (acquisition == true)
       {
         // After the owned check, the same flag is reused to mean "currently set".

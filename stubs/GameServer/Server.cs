@@ -52,6 +52,7 @@ namespace GameServer
 			AccountApi.Register(this);
 			GameApi.Register(this);
 			GachaApi.Register(this);
+			OptionsApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)

@@ -29,6 +29,12 @@ namespace GameServer
 		public long Limit;
 	}
 
+	public class TitanRecord
+	{
+		public int Count;
+		public int Score;
+	}
+
 	public class User
 	{
 		// Stamina: at most 5, one point back every 300 s.
@@ -59,6 +65,15 @@ namespace GameServer
 		public int DailyBonusCount;
 		public int TotalLoginCount;
 		public List<Present> Presents = new List<Present>();
+		// Records of the rounds played.
+		public int PlayCount;
+		public int MaxChain;
+		public int MaxCombo;
+		public int MaxCoin;
+		public int DelBlockCount;
+		public int SubjugationCount;
+		public int TitanScoreBonus;
+		public Dictionary<string, TitanRecord> Titans = new Dictionary<string, TitanRecord>();
 		public int NextPresentBoxId = 1;
 
 		public void Give(string presentId, int num, string text)

@@ -78,6 +78,17 @@ namespace Player
 			return true;
 		}
 
+		// Moves a slider to a value.
+		public bool Slide(string path, float value)
+		{
+			GameObject target = Find(path);
+			Slider slider = target == null ? null : target.GetComponent<Slider>();
+			if(slider == null) return false;
+			slider.value = value;
+			Run(1);
+			return true;
+		}
+
 		public void Touch(float x, float y)
 		{
 			EngineLoop.Pointer(x, y);

@@ -4,6 +4,7 @@
 //   until MODE [N]         run until the game shows MODE (at most N frames, default 3600)
 //   tap PATH               tap the button at PATH (a name, or names from the parent down with '/')
 //   type PATH TEXT         type TEXT into the input field at PATH
+//   slide PATH VALUE       move the slider at PATH to VALUE
 //   touch X Y | move X Y | release     the finger on the screen, in pixels from the bottom left
 //   back                   the back key
 //   answer ok|yes|no       answer the open native message or dialog
@@ -60,6 +61,9 @@ namespace Player
 				break;
 			case "type":
 				if(!host.Type(words[1], words.Length > 2 ? words[2] : string.Empty)) Console.WriteLine("no input field " + words[1]);
+				break;
+			case "slide":
+				if(!host.Slide(words[1], Number(words[2]))) Console.WriteLine("no slider " + words[1]);
 				break;
 			case "touch":
 				string[] at = words[2].Split(' ');

@@ -16,7 +16,8 @@
 //                               State~State] (the first plain state is where it starts; a
 //                               trigger leads to a state; '~' names the state that follows by
 //                               itself), Camera[orthographicSize], Image[sprite name],
-//                               Text[text], RectTransform[width,height], "inactive" and tag=Name.
+//                               Text[text], RectTransform[width,height], Position[x,y] (local),
+//                               "inactive" and tag=Name.
 //                               Lines starting with '#' are comments.
 // A sprite or audio clip that no file describes is a blank placeholder named after its path.
 using System;
@@ -181,6 +182,11 @@ namespace UnityEngine
 		{
 			if(token == "inactive") {
 				target.selfActive = false;
+				return;
+			}
+			if(token.StartsWith("Position[")) {
+				string[] xy = token.Substring(9).TrimEnd(']').Split(',');
+				target.transform.localPosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
 				return;
 			}
 			if(token.StartsWith("RectTransform[")) {
