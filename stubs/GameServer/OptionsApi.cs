@@ -1,5 +1,7 @@
 // The options screens: Options/, Options/purchaseInfo/, Options/getSkinList/, Options/changeSkin/,
-// Options/userRecord/, Options/subjugationDetail/, Options/getCharaList/, Options/firstView/.
+// Options/userRecord/, Options/subjugationDetail/, Options/getCharaList/, Options/firstView/, and
+// moving an account to another device: Options/issueTakeOver/, Options/executeTakeOver/.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using static GameServer.Reply;
@@ -28,11 +30,32 @@ namespace GameServer
 			server.Handle("Options/userRecord", (user, request) => D("TUser", TUser(user), "Record", Record(user)));
 			server.Handle("Options/subjugationDetail", (user, request) => D(
 				"TUser", TUser(user, "total_subjugation_count", user.SubjugationCount), "Titan", Titans(user)));
+			server.Handle("Options/issueTakeOver", (user, request) => {
+				user.TakeOverPassword = Text(request, "pass");
+				user.TakeOverCode = Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+				return D("TUser", TUser(user, "name", user.Name, "password", user.TakeOverPassword, "take_over_cord", user.TakeOverCode));
+			});
+			server.Handle("Options/executeTakeOver", (user, request) => TakeOver(server, user, Text(request, "take_over_cord").Trim(), Text(request, "pass").Trim()));
 			server.Handle("Options/getCharaList", (user, request) => CharacterList(user));
 			server.Handle("Options/firstView", (user, request) => {
 				if(user.Characters.TryGetValue(Text(request, "character_id"), out OwnedCharacter chara)) chara.New = false;
 				return CharacterList(user);
 			});
+		}
+
+		// The new device takes over an account: a code nobody issued is 4041, a wrong password 4039,
+		// the device's own code 4042. The account moves to the new device's id; the sign-up the new
+		// device made for itself is dropped.
+		static object TakeOver(Server server, User user, string code, string password)
+		{
+			User account = server.Users.All.FirstOrDefault(u => u.TakeOverCode != null && u.TakeOverCode == code);
+			if(account == null) throw new ApiError(4041, "引き継ぎコードが見つかりません。");
+			if(account == user) throw new ApiError(4042, "この端末のコードは使えません。");
+			if(account.TakeOverPassword != password) throw new ApiError(4039, "パスワードが違います。");
+			account.DeviceId = user.DeviceId;
+			account.TakeOverCode = account.TakeOverPassword = null;
+			server.Users.Remove(user);
+			return D("TUser", D("level", account.Level, "name", account.Name, "take_over_user_id", account.Id));
 		}
 
 		static object Skins(User user)

@@ -74,6 +74,9 @@ namespace GameServer
 		public int SubjugationCount;
 		public int TitanScoreBonus;
 		public Dictionary<string, TitanRecord> Titans = new Dictionary<string, TitanRecord>();
+		// The take-over code issued with its password, until another device uses it.
+		public string TakeOverCode;
+		public string TakeOverPassword;
 		public int NextPresentBoxId = 1;
 
 		public void Give(string presentId, int num, string text)
@@ -132,6 +135,11 @@ namespace GameServer
 			user.SubCharacter = GameData.StarterCharacters[1];
 			users[user.Id] = user;
 			return user;
+		}
+
+		public void Remove(User user)
+		{
+			users.Remove(user.Id);
 		}
 
 		public User Find(string id)
