@@ -53,6 +53,7 @@ namespace GameServer
 			GameApi.Register(this);
 			GachaApi.Register(this);
 			OptionsApi.Register(this);
+			ShopApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)
