@@ -2418,6 +2418,8 @@ public class SceneProcess : MonoBehaviour
         break;
       }
     }
+    // Opened from a tapped supporter, the list selects that character instead.
+    if (SceneController.DefaultCharacterId != string.Empty) arrayDefaultNumber = SupporterListFirstSort(arrayDefaultNumber);
     // Grid objects and pagination are built only on the first call; later calls refill the
     // existing cells after a re-sort.
     if (first == true)

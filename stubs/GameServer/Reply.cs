@@ -37,9 +37,9 @@ namespace GameServer
 		public static Dictionary<string, object> Character(OwnedCharacter chara, params object[] pairs)
 		{
 			CharacterData data = GameData.Character(chara.Id);
-			Dictionary<string, object> row = D("character_id", chara.Id, "level", chara.Level, "level_max", data.LevelMax + chara.LevelLimitRelease * 10,
+			Dictionary<string, object> row = D("character_id", chara.Id, "level", chara.Level, "level_max", chara.LevelCap,
 				"level_exp", chara.LevelExp, "special_skill_level", chara.SkillLevel, "max_special_skill_level", 10, "special_skill_level_exp", chara.SkillExp,
-				"level_limit_release", data.LimitReleaseCoin, "level_limit_flg", chara.LevelLimitRelease, "score", data.Score + chara.Level * 5,
+				"level_limit_release", data.LimitReleaseCoin, "level_limit_flg", chara.Level >= chara.LevelCap ? 1 : 0, "score", data.Score + chara.Level * 5,
 				"skill_type_id", data.SkillTypeId, "AbilityArray", Abilities(chara));
 			foreach(KeyValuePair<string, object> pair in D(pairs)) row[pair.Key] = pair.Value;
 			return row;

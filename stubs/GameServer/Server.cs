@@ -54,6 +54,7 @@ namespace GameServer
 			GachaApi.Register(this);
 			OptionsApi.Register(this);
 			ShopApi.Register(this);
+			SupporterApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)

@@ -15,6 +15,14 @@ namespace GameServer
 		public int SkillLevel = 1;
 		public int SkillExp;
 		public bool New = true;
+
+		// Each release of the level cap raises it by LevelCapStep.
+		public const int LevelCapStep = 10;
+
+		public int LevelCap
+		{
+			get { return GameData.Character(Id).LevelMax + LevelLimitRelease * LevelCapStep; }
+		}
 	}
 
 	// A present waiting in the present box: coins (it008), diamonds (it007), stamina (it009) or
@@ -56,6 +64,7 @@ namespace GameServer
 		public string MainCharacter;
 		public string SubCharacter;
 		public string SkillTypeId = "skl101";
+		public List<string> SeenSkills = new List<string> { "skl101" };
 		public string SkinId = "skn001";
 		public List<string> Skins = new List<string> { "skn001" };
 		public Dictionary<string, OwnedCharacter> Characters = new Dictionary<string, OwnedCharacter>();

@@ -135,7 +135,8 @@ namespace Player
 		}
 
 		// The screen as text: the mode, an open dialog or web view, every active text, input,
-		// button, slider and toggle by its path, and in a round the blocks and bombs.
+		// button, slider and toggle by its path, every image with its screen position, and in a
+		// round the blocks and bombs.
 		public string Show()
 		{
 			StringBuilder screen = new StringBuilder();
@@ -179,7 +180,11 @@ namespace Player
 			Toggle toggle = t.GetComponent<Toggle>();
 			if(toggle != null) screen.AppendLine("toggle " + path + " " + (toggle.isOn ? "on" : "off"));
 			Image image = t.GetComponent<Image>();
-			if(image != null && image.sprite != null) screen.AppendLine("image " + path + " " + image.sprite.name);
+			if(image != null && image.sprite != null) {
+				// Where it stands on the screen, for the touch and move commands.
+				Vector3 p = Camera.main.WorldToScreenPoint(t.position);
+				screen.AppendLine(string.Format("image {0} {1} at {2:0} {3:0}", path, image.sprite.name, p.x, p.y));
+			}
 			foreach(Transform child in t) Describe(child, path + "/" + child.name, screen);
 		}
 	}

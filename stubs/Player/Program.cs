@@ -9,7 +9,7 @@
 //   back                   the back key
 //   answer ok|yes|no       answer the open native message or dialog
 //   background             send the app to the background and back
-//   show                   show the screen
+//   show                   show the screen (images with their place, for touch and move)
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine.UI;
 using Xunit;
 
@@ -37,14 +38,15 @@ namespace Game.Tests
 		{
 			using(TestGame phone = new TestGame()) {
 				OpenGacha(phone);
-				phone.User.Coin = 10000;
+				phone.User.Coin = 100000;
 				phone.Tap("Btn_Top");
 				phone.RunUntil("TopPage");
 				phone.Tap("Btn_Gacha");
 				phone.RunUntil("Gacha");
 				bool sawNew = false, sawOwned = false;
-				for(int draw = 1; draw <= 5 && !(sawNew && sawOwned); draw++) {
+				for(int draw = 1; draw <= 40 && !(sawNew && sawOwned); draw++) {
 					int owned = phone.User.Characters.Count;
+					int skillProgress = phone.User.Characters.Values.Sum(c => c.SkillLevel * 100 + c.SkillExp);
 					string screen = Draw(phone);
 					string character = Drawn(phone).Substring(0, 8);
 					Assert.Contains(character, phone.User.Characters.Keys);
@@ -54,12 +56,12 @@ namespace Game.Tests
 					}
 					else {
 						Assert.Equal("GachaResultLevelUp", screen);
-						Assert.Equal(50, phone.User.Characters[character].SkillExp % 100);
+						Assert.Equal(skillProgress + 50, phone.User.Characters.Values.Sum(c => c.SkillLevel * 100 + c.SkillExp));
 						sawOwned = true;
 					}
 					phone.Tap("Btn_Close");
 					phone.RunUntil("Gacha");
-					Assert.Equal(string.Format("{0:#,0}", 10000 - draw * 1000), phone.Text("Parts_Header/Wrap_Coin/Num_General"));
+					Assert.Equal(string.Format("{0:#,0}", 100000 - draw * 1000), phone.Text("Parts_Header/Wrap_Coin/Num_General"));
 				}
 				Assert.True(sawNew && sawOwned);
 			}
