@@ -55,6 +55,7 @@ namespace GameServer
 			OptionsApi.Register(this);
 			ShopApi.Register(this);
 			SupporterApi.Register(this);
+			FriendApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)

@@ -87,6 +87,12 @@ namespace GameServer
 		public string TakeOverCode;
 		public string TakeOverPassword;
 		public int NextPresentBoxId = 1;
+		// Friends by id, the ids that asked to be friends, the day stamina last went to each
+		// friend, and the friends whose stamina gift waits.
+		public List<string> Friends = new List<string>();
+		public List<string> FriendRequests = new List<string>();
+		public Dictionary<string, DateTime> StaminaSent = new Dictionary<string, DateTime>();
+		public List<string> StaminaOffers = new List<string>();
 
 		public void Give(string presentId, int num, string text)
 		{
