@@ -2098,7 +2098,7 @@ public class ServerAPIController : MonoBehaviour
 
 	/// <summary>
 	/// Shared by both time-extend calls. The diamond count after the purchase is copied into the
-	/// Mypages user.
+	/// Mypages user, and the tickets left into the start reply that the continue prompt reads.
 	/// </summary>
 	public static void PostGamesPlayTimeExtendCore()
 	{		
@@ -2114,6 +2114,7 @@ public class ServerAPIController : MonoBehaviour
 		
 		ResponseMypages.TUser.diamond = ResponseGamesPlayTimeExtend.TUser.dia_count;
 		ResponseGamesPlayTimeExtend.TUser.time_extend_count = (int)(long)infoTUser["time_extend_count"];
+		ResponseGamesStart.TUser.time_extend_count = ResponseGamesPlayTimeExtend.TUser.time_extend_count;
 	}
 
 	//-----------------------------------------------------

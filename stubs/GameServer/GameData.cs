@@ -24,6 +24,13 @@ namespace GameServer
 		public int Point;
 	}
 
+	public class ItemData
+	{
+		public string Id;
+		public int Price;
+		public int Effect;
+	}
+
 	public static class GameData
 	{
 		public static readonly List<CharacterData> Characters = new List<CharacterData> {
@@ -56,6 +63,19 @@ namespace GameServer
 			new SkillData { TypeId = "skl302", ValueLow = 0, ValueHigh = 0, Term = 0, OpenLevel = 8, Point = 45 },
 		};
 
+		// The round's items, bought with coins at the setup or taken from tickets. The client gives
+		// the effect of the bomb, the times and the block kinds; score, coins and experience go up
+		// by Effect percent in the result.
+		public static readonly List<ItemData> Items = new List<ItemData> {
+			new ItemData { Id = "item_001", Price = 500, Effect = 10 },
+			new ItemData { Id = "item_002", Price = 500, Effect = 20 },
+			new ItemData { Id = "item_003", Price = 300, Effect = 50 },
+			new ItemData { Id = "item_004", Price = 800, Effect = 2 },
+			new ItemData { Id = "item_005", Price = 1000, Effect = 5 },
+			new ItemData { Id = "item_006", Price = 1000, Effect = 5 },
+			new ItemData { Id = "item_007", Price = 1500, Effect = 1 },
+		};
+
 		public static readonly string[] Skins = { "skn001", "skn002", "skn003", "skn004", "skn005", "skn006" };
 
 		public static CharacterData Character(string id)
@@ -66,6 +86,11 @@ namespace GameServer
 		public static SkillData Skill(string typeId)
 		{
 			return Skills.Find(s => s.TypeId == typeId);
+		}
+
+		public static ItemData Item(string id)
+		{
+			return Items.Find(i => i.Id == id);
 		}
 	}
 }

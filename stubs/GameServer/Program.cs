@@ -4,7 +4,7 @@
 // Settings: GAME_SERVER_APP_VERSION (the current app version, default 1.0.6),
 // GAME_SERVER_MAINTENANCE (a maintenance message; the server is in maintenance while it is set),
 // GAME_SERVER_NOTICE (a notice that stops the app), GAME_SERVER_STATE (a file that keeps the users
-// between runs).
+// between runs), GAME_SERVER_INVASION (1, 2 or 3: the event titan of an invasion event running now).
 using System;
 using System.Threading;
 
@@ -20,6 +20,8 @@ namespace GameServer
 			server.Maintenance = Setting("GAME_SERVER_MAINTENANCE", null);
 			server.Notice = Setting("GAME_SERVER_NOTICE", null);
 			server.Users.Load(Setting("GAME_SERVER_STATE", null));
+			string invasion = Setting("GAME_SERVER_INVASION", null);
+			if(invasion != null) server.Onslaught = GameApi.Invasion(int.Parse(invasion));
 			server.Start();
 			Console.WriteLine("game server on http://127.0.0.1:" + port + "/");
 			Thread.Sleep(Timeout.Infinite);

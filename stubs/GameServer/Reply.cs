@@ -50,7 +50,7 @@ namespace GameServer
 		{
 			List<object> list = new List<object>();
 			foreach(string ability in GameData.Character(chara.Id).Abilities) {
-				Dictionary<string, object> row = D("ability_id", ability, "ability_type_id", "abt" + ability.Substring(2), "ability_level", System.Math.Min(5, 1 + chara.Level / 10), "ability_max_level", 5);
+				Dictionary<string, object> row = D("ability_id", ability, "ability_type_id", "abt" + ability.Substring(2), "ability_level", chara.AbilityLevel, "ability_max_level", 5);
 				foreach(KeyValuePair<string, object> pair in D(pairs)) row[pair.Key] = pair.Value;
 				list.Add(row);
 			}

@@ -53,8 +53,8 @@ namespace GameServer
 		static object Skills(User user)
 		{
 			return D("TUser", TUser(user), "SkillArray", GameData.Skills.Select(s => (object)D("skill_type_id", s.TypeId, "value_low", s.ValueLow, "value_high", s.ValueHigh,
-				"skill_term", s.Term, "release_flg", user.Level >= s.OpenLevel ? 1 : 0, "skill_open_level", s.OpenLevel, "skill_level", 1, "skill_max_level", 10,
-				"skill_exp", 0, "set_flg", s.TypeId == user.SkillTypeId ? 1 : 0, "new_flg", user.Level >= s.OpenLevel && !user.SeenSkills.Contains(s.TypeId) ? 1 : 0,
+				"skill_term", s.Term, "release_flg", user.Level >= s.OpenLevel ? 1 : 0, "skill_open_level", s.OpenLevel, "skill_level", user.SkillLevel(s.TypeId), "skill_max_level", User.SkillLevelMax,
+				"skill_exp", user.SkillExps.GetValueOrDefault(s.TypeId) % 100, "set_flg", s.TypeId == user.SkillTypeId ? 1 : 0, "new_flg", user.Level >= s.OpenLevel && !user.SeenSkills.Contains(s.TypeId) ? 1 : 0,
 				"special_skill_level", 1)).ToList());
 		}
 	}

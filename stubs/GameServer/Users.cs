@@ -23,6 +23,11 @@ namespace GameServer
 		{
 			get { return GameData.Character(Id).LevelMax + LevelLimitRelease * LevelCapStep; }
 		}
+
+		public int AbilityLevel
+		{
+			get { return Math.Min(5, 1 + Level / 10); }
+		}
 	}
 
 	// A present waiting in the present box: coins (it008), diamonds (it007), stamina (it009) or
@@ -93,6 +98,19 @@ namespace GameServer
 		public List<string> FriendRequests = new List<string>();
 		public Dictionary<string, DateTime> StaminaSent = new Dictionary<string, DateTime>();
 		public List<string> StaminaOffers = new List<string>();
+		// Item and continue tickets, the items of the round in play, and each skill's experience.
+		public Dictionary<string, int> Items = new Dictionary<string, int>();
+		public int TimeExtendTickets;
+		public List<string> RoundItems = new List<string>();
+		public Dictionary<string, int> SkillExps = new Dictionary<string, int>();
+
+		// A skill goes up a level every 100 experience, to SkillLevelMax.
+		public const int SkillLevelMax = 10;
+
+		public int SkillLevel(string typeId)
+		{
+			return Math.Min(SkillLevelMax, 1 + SkillExps.GetValueOrDefault(typeId) / 100);
+		}
 
 		public void Give(string presentId, int num, string text)
 		{

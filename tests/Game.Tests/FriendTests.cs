@@ -40,6 +40,17 @@ namespace Game.Tests
 			phone.Tap("Btn_Yes");
 		}
 
+		// A button, its confirmation answered yes, and the result closed.
+		static void Confirm(TestGame phone, string button, string confirm, string result, string back)
+		{
+			phone.Tap(button);
+			phone.RunUntil(confirm);
+			phone.Tap("Btn_Yes");
+			phone.RunUntil(result);
+			phone.Tap("Btn_Close");
+			phone.RunUntil(back);
+		}
+
 		// Two users of one server, each past the tutorial; the second is named apart.
 		static (User, User) TwoUsers(TestGame first, TestGame second)
 		{
@@ -48,6 +59,15 @@ namespace Game.Tests
 			second.StartAtTopPage();
 			User two = second.User;
 			two.Name = "二人目の兵士";
+			return (one, two);
+		}
+
+		// Two users already friends.
+		static (User, User) TwoFriends(TestGame first, TestGame second)
+		{
+			(User one, User two) = TwoUsers(first, second);
+			one.Friends.Add(two.Id);
+			two.Friends.Add(one.Id);
 			return (one, two);
 		}
 
@@ -64,12 +84,7 @@ namespace Game.Tests
 
 				OpenRequests(answerer);
 				Assert.Equal(askerUser.Name, answerer.Text("Element0/User_Name"));
-				answerer.Tap("Btn_Approval");
-				answerer.RunUntil("FriendApproveAcceptConfirm");
-				answerer.Tap("Btn_Yes");
-				answerer.RunUntil("FriendApproveAcceptResult");
-				answerer.Tap("Btn_Close");
-				answerer.RunUntil("Friend");
+				Confirm(answerer, "Btn_Approval", "FriendApproveAcceptConfirm", "FriendApproveAcceptResult", "Friend");
 				Assert.Equal(askerUser.Name, answerer.Text("Element0/User_Name"));
 				Assert.Equal("1", answerer.Text("Num_CurrentFriendCount"));
 
@@ -96,12 +111,7 @@ namespace Game.Tests
 				OpenRequests(answerer);
 				answerer.Tap("Btn_Approval");
 				answerer.RunUntil("FriendApproveAcceptConfirm");
-				answerer.Tap("Btn_Denial");
-				answerer.RunUntil("FriendApproveDenyConfirm");
-				answerer.Tap("Btn_Yes");
-				answerer.RunUntil("FriendApproveDenyResult");
-				answerer.Tap("Btn_Close");
-				answerer.RunUntil("Friend");
+				Confirm(answerer, "Btn_Denial", "FriendApproveDenyConfirm", "FriendApproveDenyResult", "Friend");
 				Assert.Null(answerer.Host.Find("Element0"));
 				Assert.Empty(answererUser.FriendRequests);
 				Assert.Empty(askerUser.Friends);
@@ -113,9 +123,7 @@ namespace Game.Tests
 		{
 			using(TestGame first = new TestGame())
 			using(TestGame second = new TestGame(first.Server)) {
-				(User one, User two) = TwoUsers(first, second);
-				one.Friends.Add(two.Id);
-				two.Friends.Add(one.Id);
+				(User one, User two) = TwoFriends(first, second);
 				OpenFriends(first);
 				first.Tap("Btn_Release");
 				first.RunUntil("FriendReleaseConfirm");
@@ -139,6 +147,36 @@ namespace Game.Tests
 				phone.RunUntil("FriendErrorNotFoundWithId");
 				phone.Tap("Btn_Close");
 				phone.RunUntil("FriendSearch");
+			}
+		}
+
+		[Fact]
+		public void StaminaSentOnceADayIsOfferedToTheFriendOutOfStamina()
+		{
+			using(TestGame giver = new TestGame())
+			using(TestGame taker = new TestGame(giver.Server)) {
+				(User one, User two) = TwoFriends(taker, giver);
+				OpenFriends(giver);
+				Confirm(giver, "Btn_Stamina_Green", "FriendSendConfirm", "FriendSendResult", "Friend");
+				Assert.Null(giver.Host.Find("Btn_Stamina_Green"));
+
+				taker.StartAtTopPage();
+				one.Hp = 0;
+				taker.Tap("Btn_Play");
+				taker.RunUntil("GameSetUp");
+				taker.Tap("Btn_Puzzle_Start");
+				taker.RunUntil("GameSetUpLessStamina");
+				taker.Tap("Btn_Call_Rescue");
+				taker.RunUntil("StaminaOffer");
+				Assert.Equal(two.Name, taker.Text("Element0/User_Name"));
+				taker.Tap("Btn_Approval");
+				taker.RunUntil("StaminaOfferAcceptConfirm");
+				taker.Tap("Btn_Yes");
+				taker.RunUntil("StaminaOfferAcceptResult");
+				Assert.Equal(1, one.Hp);
+				taker.Tap("Btn_Close");
+				taker.RunUntil("StaminaOffer");
+				Assert.Null(taker.Host.Find("Element0"));
 			}
 		}
 	}

@@ -69,7 +69,14 @@ namespace Game.Tests
 				Assert.Equal(user.SubCharacter, phone.Host.Find("Btn_Chara_R/Chractor_R/Charactor_Coma_Single/Support1/Parts_Chara_Img_Human/ch001001/Img").GetComponent<UnityEngine.UI.Image>().sprite.name);
 				Assert.Equal(user.Presents.Count.ToString(), phone.Text("Wrap_Notice_Present/Text_NoticeCount"));
 				phone.Tap("Btn_Top");
-				phone.RunUntil("TopPageCom");
+				phone.RunUntil("TopPage");
+
+				// Each footer button leads to its screen.
+				string[,] footer = { { "Btn_Mypage", "MyPage" }, { "Btn_Play", "GameSetUp" }, { "Btn_Supporter", "SupporterList" }, { "Btn_Gacha", "Gacha" }, { "Btn_Option", "Option" }, { "Btn_Top", "TopPage" } };
+				for(int i = 0; i < footer.GetLength(0); i++) {
+					phone.Tap(footer[i, 0]);
+					phone.RunUntil(footer[i, 1]);
+				}
 			}
 		}
 	}
