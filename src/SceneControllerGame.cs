@@ -2270,9 +2270,7 @@ public class SceneControllerGame : SceneController
 				}
 				this.FlashKeyEscape();
 				if (ServerAPIController.Completed) {
-					// The box is opened with PresentsOpen, but it is PostPresentsGetList that
-					// handles the response.
-					ServerAPIController.PostPresentsGetList();
+					ServerAPIController.PostPresentsOpen();
 					this.SetModeNextRelative(3);
 				}
 				if (ServerAPIController.Error || ServerAPIController.TimeOut) {

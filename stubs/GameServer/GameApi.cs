@@ -150,6 +150,7 @@ namespace GameServer
 		// coins, experience, records and the rank-ups, kept for the user.
 		static object Result(Server server, User user, JsonElement request, Dictionary<string, object> onslaught)
 		{
+			List<string> clearedBefore = MissionApi.ClearedAchievements(user);
 			JsonElement result = request.GetProperty("Result");
 			JsonElement[] phases = { result.GetProperty("TrainingModeInfo"), result.GetProperty("TitanModeInfo") };
 			List<JsonElement> blocks = phases.SelectMany(p => p.GetProperty("BlockArray").EnumerateArray()).ToList();
@@ -239,9 +240,6 @@ namespace GameServer
 					"PuzzleInfo", D("score", score, "subjugation_bonus", bonusBefore, "subjugation_bonus_value", subjugationBonusValue, "item_bonus", Percent("item_001"),
 						"item_bonus_value", itemBonusValue, "rank_bonus", 0, "rank_bonus_value", 0, "ability_bonus_value", abilityBonusValue, "user_exp", exp, "coin", coin,
 						"weekly_high_score", user.WeeklyHighScore, "high_score", user.HighScore),
-					"DailyMissionInfo", D("no", 0, "item_category", string.Empty, "item_id", string.Empty, "item_count", 0),
-					"MissionArray", new List<object>(),
-					"mission_clear_flg", 0,
 					"RecordInfo", D(
 						"UserLevelInfo", D("level_up_flg", rankUp ? 1 : 0, "level_before", levelBefore, "level_after", user.Level, "score_bonus", 0,
 							"item_category", rewardCategory, "item_id", rewardCategory, "item_count", reward),
@@ -257,6 +255,7 @@ namespace GameServer
 						"skill_level_after", user.SkillLevel(skill), "skill_level_max", User.SkillLevelMax, "skill_exp_before", skillExpBefore % 100,
 						"skill_exp_after", user.SkillExps[skill] % 100, "NewSkillArray", newSkills),
 					"CharaArray", charas));
+			MissionApi.Report(user, score, titans, clearedBefore, (Dictionary<string, object>)reply["Result"]);
 			// An invasion's drop puts coins in the present box.
 			if(onslaught != null) {
 				bool drop = Int(request.GetProperty("OnslaughtTitan"), "drop_flg") != 0;

@@ -56,6 +56,8 @@ namespace GameServer
 			ShopApi.Register(this);
 			SupporterApi.Register(this);
 			FriendApi.Register(this);
+			PresentApi.Register(this);
+			MissionApi.Register(this);
 		}
 
 		public void Handle(string path, Endpoint endpoint)

@@ -103,6 +103,14 @@ namespace GameServer
 		public int TimeExtendTickets;
 		public List<string> RoundItems = new List<string>();
 		public Dictionary<string, int> SkillExps = new Dictionary<string, int>();
+		// The day's play for the daily missions, the daily missions cleared today, and the
+		// achievements whose rewards were taken.
+		public DateTime DailyDate;
+		public int DailyPlays;
+		public int DailyTitans;
+		public int DailyBestScore;
+		public List<string> DailyCleared = new List<string>();
+		public List<string> MissionsTaken = new List<string>();
 
 		// A skill goes up a level every 100 experience, to SkillLevelMax.
 		public const int SkillLevelMax = 10;

@@ -86,6 +86,7 @@ namespace Game.Tests
 				phone.RunUntil("GameHighScore");
 				LeaveResults(phone, "GameSetUp");
 				Assert.Equal(1, phone.User.PlayCount);
+				Assert.Equal(1, phone.User.DailyPlays);
 
 				phone.Tap("Btn_Mypage");
 				phone.RunUntil("MyPage");
