@@ -57,13 +57,17 @@ namespace Game.Tests
 		{
 			using(TestGame phone = new TestGame()) {
 				phone.StartAtTopPage();
+				phone.User.Items["item_002"] = 1;
 				OpenSetUp(phone);
 				int coins = phone.User.Coin;
 				phone.Tap("Btn_Case_Item_1/Ico_Item");
+				phone.Tap("Btn_Case_Item_2/Ico_Item");
 				phone.Host.Run(1);
 				Assert.Equal(string.Format("{0:#,0}", coins - 500), phone.Text("Parts_Header/Wrap_Coin/Num_General"));
+				Assert.Equal("0", phone.Text("Btn_Case_Item_2/Ico_Ticket/Num_General"));
 				StartRound(phone);
 				Assert.Equal(coins - 500, phone.User.Coin);
+				Assert.Equal(0, phone.User.Items["item_002"]);
 				Assert.Equal(User.HpMax - 1, phone.User.Hp);
 				phone.Drag(phone.FindChain(3));
 				phone.Host.Run(60);
