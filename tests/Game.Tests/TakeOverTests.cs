@@ -8,6 +8,15 @@ namespace Game.Tests
 		// On the old phone: the code and password it shows.
 		static (string, string) IssueCode(TestGame phone, string password)
 		{
+			OpenPasswords(phone);
+			EnterPasswords(phone, password, password);
+			phone.RunUntil("OptionDeviceChange2");
+			return (phone.Text("Title_Takeover_ID_W/Num_General"), phone.Text("TItle_Password_W/Num_General"));
+		}
+
+		// From the top page to the old phone's password entry.
+		static void OpenPasswords(TestGame phone)
+		{
 			phone.StartAtTopPage();
 			phone.Tap("Btn_Option");
 			phone.RunUntil("Option");
@@ -15,11 +24,13 @@ namespace Game.Tests
 			phone.RunUntil("OptionDeviceChange0");
 			phone.Tap("Btn_Next");
 			phone.RunUntil("OptionDeviceChange1");
+		}
+
+		static void EnterPasswords(TestGame phone, string password, string confirmation)
+		{
 			phone.Type("Title_Password_W/InputField", password);
-			phone.Type("Title_PassSet_W/InputField", password);
+			phone.Type("Title_PassSet_W/InputField", confirmation);
 			phone.Tap("Btn_OK");
-			phone.RunUntil("OptionDeviceChange2");
-			return (phone.Text("Title_Takeover_ID_W/Num_General"), phone.Text("TItle_Password_W/Num_General"));
 		}
 
 		// On a new phone at the title: enter a code and password.
@@ -38,28 +49,16 @@ namespace Game.Tests
 		public void IssuingShowsTheCodeAndPassword_ShortOrDifferentPasswordsAreRefused()
 		{
 			using(TestGame phone = new TestGame()) {
-				phone.StartAtTopPage();
-				phone.Tap("Btn_Option");
-				phone.RunUntil("Option");
-				phone.Tap("Btn_Model");
-				phone.RunUntil("OptionDeviceChange0");
-				phone.Tap("Btn_Next");
-				phone.RunUntil("OptionDeviceChange1");
-				phone.Type("Title_Password_W/InputField", "abc123");
-				phone.Type("Title_PassSet_W/InputField", "abc123");
-				phone.Tap("Btn_OK");
+				OpenPasswords(phone);
+				EnterPasswords(phone, "abc123", "abc123");
 				phone.RunUntil("OptionDeviceChange1_E");
 				phone.Tap("Btn_OK");
 				phone.RunUntil("OptionDeviceChange1");
-				phone.Type("Title_Password_W/InputField", "abcd1234");
-				phone.Type("Title_PassSet_W/InputField", "abcd1235");
-				phone.Tap("Btn_OK");
+				EnterPasswords(phone, "abcd1234", "abcd1235");
 				phone.RunUntil("OptionDeviceChange1_E");
 				phone.Tap("Btn_OK");
 				phone.RunUntil("OptionDeviceChange1");
-				phone.Type("Title_Password_W/InputField", "abcd1234");
-				phone.Type("Title_PassSet_W/InputField", "abcd1234");
-				phone.Tap("Btn_OK");
+				EnterPasswords(phone, "abcd1234", "abcd1234");
 				phone.RunUntil("OptionDeviceChange2");
 				Assert.Equal(phone.User.TakeOverCode, phone.Text("Title_Takeover_ID_W/Num_General"));
 				Assert.Equal("abcd1234", phone.Text("TItle_Password_W/Num_General"));
