@@ -668,8 +668,6 @@ public class SceneProcess : MonoBehaviour
             Utility.SetGameObjectText("Btn_Skill/Num_General_Max_O", ResponseMypages.TUser.SkillInfo.skill_max_lv);
           }
           Utility.SetGameObjectFillAmount("Gauge_Orange", ResponseMypages.TUser.SkillInfo.skill_exp);
-          // The MAX label compares against skill_max_level, while the text fields above use
-          // skill_max_lv.
           Utility.ActivateGameObject("Btn_Skill/Parts_Gauge_Skill_Lv", "Text_Lv_MAX", ResponseMypages.TUser.SkillInfo.skill_level == ResponseMypages.TUser.SkillInfo.skill_max_lv);
           // Two supporters with up to two abilities each; a missing ability hides its whole slot.
           for (int j = 0; j < 2; j ++)

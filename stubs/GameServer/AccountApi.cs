@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // Sign-up, login, progress, names, the top page and my page: Entries/, Logins/,
 // Progresses/saveData/, Options/executeChangeUserName/, Toppages/, Mypages/.
 using System;

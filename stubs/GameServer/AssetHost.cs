@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The asset host: the asset list ("name,version" a line) and the asset bundles res00 … res08 as
 // plain zip archives. Sprite sheets are entries holding their sprite names, one a line; sprites,
 // sounds and the movie are placeholder entries.

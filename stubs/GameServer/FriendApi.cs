@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // Friends between the users of this server, and the stamina they give each other: Friends/getList/,
 // Friends/exec/, Friends/searchId/, SupportRequests/getList/, SupportRequests/exec/.
 using System;

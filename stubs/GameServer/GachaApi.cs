@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The gacha: Gachas/getList/ and the draw, Gachas/execute/. A draw takes the gacha's coins and
 // gives a character from its pool: a new one joins the user, an owned one learns its skill further.
 using System;

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The puzzle round: the setup (Games/), the start (Games/start/), a continue
 // (Games/playTimeExtend/) and the result (Games/result/), and the same for the invasion event
 // (GamesTitanOnslaughts/...). A round costs one stamina, except the tutorial's practice round.
@@ -19,8 +20,10 @@ namespace GameServer
 		const int FeverBlockCount = 40;
 		// A continue without a ticket costs the client's Config.DefineContinueDiamondCost.
 		const int ContinueDiamonds = 5;
-		// Experience: one point for every ExpScore of the score; a rank needs level × RankExp.
+		// Experience: one point for every ExpScore of the score and ExpPerBomb for every exp bomb
+		// exploded; a rank needs level × RankExp.
 		const int ExpScore = 100;
+		const int ExpPerBomb = 20;
 		const int RankExp = 100;
 		const int CharacterExpPerBlock = 2;
 		const int SkillExpPerUse = 20;
@@ -163,7 +166,7 @@ namespace GameServer
 			int score = baseScore + subjugationBonusValue + itemBonusValue + abilityBonusValue;
 			int coin = phases.Sum(p => Int(p, "coin"));
 			coin += coin * (Percent("item_002") + AbilityLevel(user, "ab002")) / 100;
-			int exp = score / ExpScore * (100 + Percent("item_003")) / 100;
+			int exp = (score / ExpScore + phases.Sum(p => Int(p, "exp_bomb_count")) * ExpPerBomb) * (100 + Percent("item_003")) / 100;
 			user.Coin += coin;
 			user.RoundItems = new List<string>();
 

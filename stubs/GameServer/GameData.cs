@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The server's own small data, agreeing with the client's master tables in src/Resources/Table:
 // characters, titans, skills, abilities, items, gachas, store products, exchanges and skins.
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // Missions: the day's three (Missions/getListDaily) and the achievements (Missions/getList/,
 // Missions/getReward/). Rounds and logins move them on; a cleared daily mission's reward goes to
 // the present box at once, an achievement's when the user takes it.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The options screens: Options/, Options/purchaseInfo/, Options/getSkinList/, Options/changeSkin/,
 // Options/userRecord/, Options/subjugationDetail/, Options/getCharaList/, Options/firstView/, and
 // moving an account to another device: Options/issueTakeOver/, Options/executeTakeOver/.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The present box: Presents/getList/, Presents/open/, Presents/allOpen/. A present holds coins
 // (it008), diamonds (it007), stamina (it009) or item tickets (item_001 to item_007).
 using System.Collections.Generic;

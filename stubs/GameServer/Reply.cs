@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // Builders for the reply shapes the client's Post* methods read.
 using System.Collections.Generic;
 using System.Text.Json;

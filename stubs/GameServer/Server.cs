@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The transport of the game's server, as ServerAPI.cs reads it: every reply is HTTP 200, its body
 // and its HDR* headers go through the game's own Encoder (HDR0 server time, HDR3 error code, HDR4
 // message, HDR5/HDR6 maintenance flag and message, HDR7 account moved away, HDR8 notice, HDR9 the

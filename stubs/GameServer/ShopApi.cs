@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The shops: diamonds from the store (Stores/getList/, Stores/notice/, Stores/purchase/), and
 // diamonds exchanged for coins or stamina (Exchanges/getListCoin/, Exchanges/getListAp/,
 // Exchanges/exchangeCoin/, Exchanges/exchangeAp/).

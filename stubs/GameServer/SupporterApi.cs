@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // Supporters, their level cap and the skill: Supporters/, Supporters/update/,
 // Supporters/getListBySkillId/, Options/maxLvupExecute/, Skills/getList/, Skills/firstView/,
 // Skills/change/.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the game's server (stubs/GameServer, see Program.cs).
 // The server's users, kept in memory while it runs: each sign-up issues a user id and a device id.
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+// Part of the stand-in for the engine's player on the phone, the host (stubs/Player).
 // What a person does with the phone, as commands: run frames, wait for a screen, tap a button,
 // type into a field, touch, move and release on the screen, press the back key, answer a native
 // dialog, and look at the screen. The player program and the tests drive the game through it.

@@ -1,3 +1,4 @@
+// Part of the stand-in for the engine's player on the phone, the host (stubs/Player).
 // The player program: starts the game and reads a person's commands from standard input, one a
 // line, printing what the person would see. It ends when the game quits or the input ends.
 //   run N                  run N frames (1/60 s each)

@@ -1,3 +1,4 @@
+// Part of the stand-in for the engine's player on the phone, the host (stubs/Player).
 // The two scenes of the build, as the engine's player would load them: the boot scene (first in
 // the build) with the resident controllers, and "SceneGame" with the game's scene controller.
 // Every other object comes from the prefabs the game instantiates.

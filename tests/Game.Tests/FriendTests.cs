@@ -151,6 +151,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheInvitationShowsTheOwnIdAndSharesIt()
+		{
+			using(TestGame phone = new TestGame()) {
+				OpenFriends(phone);
+				phone.Tap("Btn_Friend_Application");
+				phone.RunUntil("FriendInvite");
+				string id = phone.User.Id;
+				Assert.Equal(id, phone.Text("Wrap_Yout_ID/Num_General"));
+				phone.Tap("Ico_ID_Mail");
+				phone.Host.Run(1);
+				Assert.Contains(UnityEngine.EngineLoop.OpenedURLs, url => url.StartsWith("mailto:") && url.Contains("【" + id + "】"));
+				phone.Tap("Btn_Close");
+				phone.RunUntil("Friend");
+			}
+		}
+
+		[Fact]
 		public void StaminaSentOnceADayIsOfferedToTheFriendOutOfStamina()
 		{
 			using(TestGame giver = new TestGame())

@@ -116,7 +116,7 @@ namespace Game.Tests
 				Assert.Equal("4", phone.Text("Text_Titan_Attack_Count/Num_General"));
 				phone.Tap("Btn_Chara_Info");
 				phone.RunUntil("PerformanceTitanInformation");
-				Assert.StartsWith("壁の外から現れた巨人B", phone.Text("Page_TitanInfo/Wrap_Contents/Bg_Window_Small/Text_Chara_Prof"));
+				Assert.StartsWith("巨人Bのプロフィール", phone.Text("Page_TitanInfo/Wrap_Contents/Bg_Window_Small/Text_Chara_Prof"));
 			}
 		}
 
