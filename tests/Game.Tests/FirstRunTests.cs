@@ -27,20 +27,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TermsOpenInTheWebViewAndAgreeingSavesTheProgress()
+		public void TermsOpenInTheWebView_ARefusalOnTheFirstFrameClosesIt_AgreeingSavesTheProgress()
 		{
 			using(TestGame phone = new TestGame()) {
 				phone.StartToTitle();
 				phone.Tap("Btn_Text_TapToStart");
 				phone.RunUntil("Regulation");
-				phone.Host.Run(20);
-				WebViewObject view = Resources.FindObjectsOfTypeAll<WebViewObject>().Single();
-				Assert.Equal(Config.DefineURLTerms, view.Url);
-				Assert.True(view.Visible);
 				phone.Tap("Btn_UnConsent");
 				phone.RunUntil("Title");
+				Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<WebViewObject>(), shown => shown.Visible);
 
-				AgreeToTerms(phone);
+				phone.Tap("Btn_Text_TapToStart");
+				phone.RunUntil("Regulation");
+				phone.Host.Run(20);
+				Assert.Equal(Config.DefineURLTerms, Resources.FindObjectsOfTypeAll<WebViewObject>().Single(shown => shown.Visible).Url);
+				phone.Tap("Btn_Consent_Start");
+				phone.RunUntil("NameRegist");
 				Assert.Equal(1, phone.User.Progress);
 			}
 		}
