@@ -106,6 +106,7 @@ namespace Game.Tests
 				phone.User.MaxChain = 12;
 				phone.User.PlayCount = 3;
 				phone.User.Titans["ch902001"] = new GameServer.TitanRecord { Count = 4, Score = 600 };
+				phone.User.Titans["ch904001"] = new GameServer.TitanRecord { Count = 2, Score = 900 };
 				phone.Tap("Btn_Performance");
 				phone.RunUntil("Performance");
 				Assert.Equal("12", phone.Text("Wrap_Max_Chain/Text_Max_Chain/Num_General"));
@@ -117,6 +118,17 @@ namespace Game.Tests
 				phone.Tap("Btn_Chara_Info");
 				phone.RunUntil("PerformanceTitanInformation");
 				Assert.StartsWith("巨人Bのプロフィール", phone.Text("Page_TitanInfo/Wrap_Contents/Bg_Window_Small/Text_Chara_Prof"));
+				// Closed, the detail leaves a list that answers again.
+				phone.Tap("Btn_Close");
+				phone.RunUntil("PerformanceTitanList");
+				phone.Tap("Element1/Btn_ch901001");
+				phone.Tap("Btn_Chara_Info");
+				phone.RunUntil("PerformanceTitanInformation");
+				Assert.StartsWith("巨人Dのプロフィール", phone.Text("Page_TitanInfo/Wrap_Contents/Bg_Window_Small/Text_Chara_Prof"));
+				phone.Tap("Btn_Close");
+				phone.RunUntil("PerformanceTitanList");
+				phone.Tap("Btn_Back");
+				phone.RunUntil("Performance");
 			}
 		}
 
