@@ -16,18 +16,24 @@ namespace GameServer
 				User created = server.Users.Create();
 				return D("TUser", D("user_id", created.Id, "device_id", created.DeviceId));
 			});
-			server.Handle("Logins", (user, request) => Login(user));
+			server.Handle("Logins", (user, request) => Login(server, user));
 			server.Handle("Mypages", (user, request) => MyPage(user));
-			server.Handle("Toppages", (user, request) => D(
-				"TUser", TUser(user, "name", user.Name, "level", user.Level, "exp", user.Exp, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge, "sound_bgm", 1, "sound_se", 1),
-				"friend_count_app", 0,
-				"present_count_close", user.Presents.Count,
-				"TitanOnslaughtArray", server.Onslaught == null ? new List<object>() : new List<object> { server.Onslaught },
-				"BannerArray", new List<object> {
-					D("banner_id", "bn001", "banner_k", 0, "param", string.Empty),
-					D("banner_id", "bn002", "banner_k", 2, "param", "ShopDiamond"),
-					D("banner_id", "bn003", "banner_k", 2, "param", "Gacha"),
-				}));
+			server.Handle("Toppages", (user, request) => {
+				if(server.Review) {
+					server.Review = false;
+					user.ReviewDue = true;
+				}
+				return D(
+					"TUser", TUser(user, "name", user.Name, "level", user.Level, "exp", user.Exp, "coin", user.Coin, "diamond", user.Diamond + user.DiamondCharge, "sound_bgm", 1, "sound_se", 1),
+					"friend_count_app", 0,
+					"present_count_close", user.Presents.Count,
+					"TitanOnslaughtArray", server.Onslaught == null ? new List<object>() : new List<object> { server.Onslaught },
+					"BannerArray", new List<object> {
+						D("banner_id", "bn001", "banner_k", 0, "param", string.Empty),
+						D("banner_id", "bn002", "banner_k", 2, "param", "ShopDiamond"),
+						D("banner_id", "bn003", "banner_k", 2, "param", "Gacha"),
+					});
+			});
 			server.Handle("Progresses/saveData", (user, request) => {
 				if(Text(request, "progression_id") == "pr001") user.Progress = Int(request, "progression_value");
 				return D("TUser", TUser(user, "ProgressInfo", D("progression_id", "pr001", "progression_value", user.Progress, "complete_flg", user.Progress >= 3 ? 1 : 0)));
@@ -49,10 +55,17 @@ namespace GameServer
 
 		// Every fifth day of logins brings the next skin.
 		const int TotalBonusDays = 5;
+		// The limited campaign's days (diamonds) and the month's (coins), as the game's reward
+		// screens count them.
+		const int LimitedBonusDays = 3;
+		const int LimitedBonusDiamonds = 10;
+		const int MonthlyBonusDays = 12;
+		const int MonthlyBonusCoins = 500;
 
 		// The first login of a day moves the daily bonus on (a 7-day round, coins into the present
-		// box) and the total login count (a skin every TotalBonusDays days).
-		static object Login(User user)
+		// box), the total login count (a skin every TotalBonusDays days), and the days of the
+		// limited campaign and of the month while they run.
+		static object Login(Server server, User user)
 		{
 			List<object> bonuses = new List<object>();
 			if(user.LastLogin.Date < DateTime.Now.Date) {
@@ -71,6 +84,29 @@ namespace GameServer
 						D("present_id", skinId, "present_category", "skn", "present_num", 1, "count", 1),
 					}));
 				}
+				if(server.LimitedBonus != null) {
+					if(user.LimitedBonusCampaign != server.LimitedBonus) {
+						user.LimitedBonusCampaign = server.LimitedBonus;
+						user.LimitedBonusCount = 0;
+					}
+					if(user.LimitedBonusCount < LimitedBonusDays) {
+						user.LimitedBonusCount++;
+						user.Give("it007", LimitedBonusDiamonds, "限定ログインボーナス" + user.LimitedBonusCount + "日目");
+						bonuses.Add(D("login_bonus_id", "llb", "bonus_count", user.LimitedBonusCount, "BonusItemArray", BonusDays(LimitedBonusDays, user.LimitedBonusCount, "it007", LimitedBonusDiamonds)));
+					}
+				}
+				if(server.MonthlyBonus) {
+					string month = DateTime.Now.ToString("yyyy-MM");
+					if(user.MonthlyBonusMonth != month) {
+						user.MonthlyBonusMonth = month;
+						user.MonthlyBonusCount = 0;
+					}
+					if(user.MonthlyBonusCount < MonthlyBonusDays) {
+						user.MonthlyBonusCount++;
+						user.Give("it008", MonthlyBonusCoins, "月替わりログインボーナス" + user.MonthlyBonusCount + "日目");
+						bonuses.Add(D("login_bonus_id", "mlb", "bonus_count", user.MonthlyBonusCount, "BonusItemArray", BonusDays(MonthlyBonusDays, user.MonthlyBonusCount, "it008", MonthlyBonusCoins)));
+					}
+				}
 			}
 			user.LastLogin = DateTime.Now;
 			return D(
@@ -83,8 +119,18 @@ namespace GameServer
 				"RankingBonusArray", new List<object>());
 		}
 
+		// A campaign's days, each with its reward; count is 1 for the days already received.
+		static List<object> BonusDays(int days, int received, string presentId, int num)
+		{
+			List<object> rows = new List<object>();
+			for(int day = 1; day <= days; day++) rows.Add(D("present_id", presentId, "present_category", "it", "present_num", num, "count", day <= received ? 1 : 0));
+			return rows;
+		}
+
 		static object MyPage(User user)
 		{
+			int review = user.ReviewDue ? 1 : 0;
+			user.ReviewDue = false;
 			OwnedCharacter main = user.Characters[user.MainCharacter];
 			OwnedCharacter sub = user.SubCharacter == null ? null : user.Characters[user.SubCharacter];
 			List<object> abilities = Abilities(main, "supporter_no", 1);
@@ -102,7 +148,7 @@ namespace GameServer
 				"mission_flg", 0,
 				"daily_mission_flg", 0,
 				"event_flg", 0,
-				"store_review_flg", 0,
+				"store_review_flg", review,
 				"AbilityArray", abilities,
 				"MarqueeArray", new List<object> { "ようこそ！" });
 		}

@@ -4,7 +4,10 @@
 // Settings: GAME_SERVER_APP_VERSION (the current app version, default 1.0.6),
 // GAME_SERVER_MAINTENANCE (a maintenance message; the server is in maintenance while it is set),
 // GAME_SERVER_NOTICE (a notice that stops the app), GAME_SERVER_STATE (a file that keeps the users
-// between runs), GAME_SERVER_INVASION (1, 2 or 3: the event titan of an invasion event running now).
+// between runs), GAME_SERVER_INVASION (1, 2 or 3: the event titan of an invasion event running now),
+// GAME_SERVER_LIMITED_BONUS (the name of a limited login bonus campaign running now),
+// GAME_SERVER_MONTHLY_BONUS (any value: the monthly login bonus runs), GAME_SERVER_REVIEW (any
+// value: the first Mypages/ reply after the top page asks for a store review, once).
 using System;
 using System.Threading;
 
@@ -22,6 +25,9 @@ namespace GameServer
 			server.Users.Load(Setting("GAME_SERVER_STATE", null));
 			string invasion = Setting("GAME_SERVER_INVASION", null);
 			if(invasion != null) server.Onslaught = GameApi.Invasion(int.Parse(invasion));
+			server.LimitedBonus = Setting("GAME_SERVER_LIMITED_BONUS", null);
+			server.MonthlyBonus = Setting("GAME_SERVER_MONTHLY_BONUS", null) != null;
+			server.Review = Setting("GAME_SERVER_REVIEW", null) != null;
 			server.Start();
 			Console.WriteLine("game server on http://127.0.0.1:" + port + "/");
 			Thread.Sleep(Timeout.Infinite);

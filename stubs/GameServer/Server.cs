@@ -41,6 +41,11 @@ namespace GameServer
 		public string Notice;
 		// The invasion event running now (a TitanOnslaughtArray row), or none.
 		public Dictionary<string, object> Onslaught;
+		// The limited login bonus campaign running now (its name), or none; whether the monthly
+		// login bonus runs; whether a store review is to be asked for once.
+		public string LimitedBonus;
+		public bool MonthlyBonus;
+		public bool Review;
 		// While set, the server is unreachable: every call fails at the transport (HTTP 503).
 		public bool Offline;
 		// Every endpoint and asset the client asked for, in order.

@@ -79,6 +79,13 @@ namespace GameServer
 		public DateTime LastLogin;
 		public int DailyBonusCount;
 		public int TotalLoginCount;
+		// The days logged in during the limited campaign named, and during the month named.
+		public string LimitedBonusCampaign;
+		public int LimitedBonusCount;
+		public string MonthlyBonusMonth;
+		public int MonthlyBonusCount;
+		// The next Mypages/ reply asks for a store review.
+		public bool ReviewDue;
 		public List<Present> Presents = new List<Present>();
 		// Records of the rounds played.
 		public int PlayCount;

@@ -31,6 +31,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALimitedAndAMonthlyCampaignShowTheirDayAfterTheDailyBonus_TheirRewardsGoToThePresentBox()
+		{
+			using(TestGame phone = new TestGame()) {
+				phone.Server.LimitedBonus = "テスト";
+				phone.Server.MonthlyBonus = true;
+				phone.StartAsPlayer(false);
+				phone.User.LastLogin = DateTime.Now.AddDays(-1);
+				phone.User.MonthlyBonusCount = 9;
+				phone.Start();
+				phone.RunUntil("Title");
+				phone.Tap("Btn_Text_TapToStart");
+				phone.RunUntil("News");
+				phone.Tap("Btn_Close");
+				phone.RunUntil("LoginBonusDailyPanel");
+				phone.Tap("Btn_Close");
+				phone.RunUntil("LoginBonusDailyReward02");
+				phone.Tap("Btn_Back_L");
+				phone.RunUntil("LoginBonusLimitedPanel");
+				Assert.NotNull(phone.Host.Find("Wrap_BoxWing_2/Ico_BoxWing_1/LoginBonus_Stamp_Anim"));
+				Assert.Null(phone.Host.Find("Wrap_BoxWing_3/Ico_BoxWing_1/LoginBonus_Stamp_Anim"));
+				phone.Tap("Btn_Close");
+				phone.RunUntil("LoginBonusLimitedReward02");
+				phone.Tap("Btn_Back_L");
+				// The month's tenth day is on the second panel.
+				phone.RunUntil("LoginBonusMonthlyPanel2");
+				Assert.NotNull(phone.Host.Find("Wrap_BoxWing_1/Ico_BoxWing_1/LoginBonus_Stamp_Anim"));
+				Assert.Null(phone.Host.Find("Wrap_BoxWing_2/Ico_BoxWing_1/LoginBonus_Stamp_Anim"));
+				phone.Tap("Btn_Close");
+				phone.RunUntil("LoginBonusMonthlyReward10");
+				phone.Tap("Btn_Back_L");
+				phone.RunUntil("TopPage");
+				Assert.Equal(2, phone.User.Presents.Count(present => present.Text.StartsWith("限定ログインボーナス")));
+				Assert.Equal(2, phone.User.Presents.Count(present => present.Text.StartsWith("月替わりログインボーナス")));
+			}
+		}
+
+		[Fact]
 		public void TheNewsMaskedTodayIsSkippedOnTheNextStartThatDay()
 		{
 			using(TestGame phone = new TestGame()) {
