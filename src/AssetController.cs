@@ -264,6 +264,10 @@ public class AssetController : MonoBehaviour
 						break;
 					}
 
+					//WWW進行タイマー
+					wwwProgress = 0.0f;
+					wwwProgressTimer = 0;
+
 					/* フラグ */
 					completed = error = false;
 
@@ -372,13 +376,11 @@ public class AssetController : MonoBehaviour
 					else
 						wwwProgressTimer++;
 
-					//タイマーが10を超えたら通信中断
-					if (wwwProgressTimer > AssetController.ModeAssetListDownLoad)
+					//タイマーが600を超えたら通信中断
+					if (wwwProgressTimer > 600)
 						AssetController.Mode++;
 				}
 
-				// The stall limit here compares against ModeAssetListDownLoad (10), so about 10
-				// frames without progress count as a failure.
 				break;
 
 			/* 通信エラー */

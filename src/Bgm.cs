@@ -11,13 +11,20 @@ public class Bgm : MonoBehaviour
 
 	void Awake()
 	{
+		// Only the first Bgm object is kept; one from a later load of its scene is destroyed.
+		if (Bgm.instance != null)
+		{
+			Destroy(this.gameObject);
+			return;
+		}
+		Bgm.instance = this;
+
 		// The object persists across scenes, so the music keeps playing through scene loads.
 		DontDestroyOnLoad(this.gameObject);
 
 		/* 初期化 */
 		Bgm.audioSource = this.GetComponent<AudioSource>();
-		// The static fields point to this instance's components; a second Bgm object would replace
-		// them.
+		// The static fields point to this instance's components.
 		Bgm.audioClips = new Dictionary<string, AudioClip>();
 	}
 

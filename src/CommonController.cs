@@ -194,11 +194,11 @@ public class CommonController : MonoBehaviour
 		if( debug == true ) Utility.DebugPrint( debugHeaderInformation, "Intent URL: " + IntentURL );
 		
 		// 事前用意
-		List<Material> materialList = new List<Material>();
+		MaterialList = new List<Material>();
 		// Built in MaterialName order, so the MaterialType constants are indexes into this list.
 		for( int i = 0; i < MaterialName.Length; i++ )
 		{
-			materialList.Add( new Material( Shader.Find( MaterialName[ i ] ) ) );
+			MaterialList.Add( new Material( Shader.Find( MaterialName[ i ] ) ) );
 		}		
 		
 		//マスタテーブル取得

@@ -64,10 +64,10 @@ public class Homing {
 				}
 			}
 		}
-		// A hit is measured against PositionTarget, and TargetHitSize is a half-extent on each
+		// A hit is measured against TargetHitCenter, and TargetHitSize is a half-extent on each
 		// axis.
-		float diffx = Mathf.Abs(PositionTarget.x - Position.x);
-		float diffy = Mathf.Abs(PositionTarget.y - Position.y);
+		float diffx = Mathf.Abs(TargetHitCenter.x - Position.x);
+		float diffy = Mathf.Abs(TargetHitCenter.y - Position.y);
 		return diffx <= TargetHitSize.x && diffy <= TargetHitSize.y;
 	}
 

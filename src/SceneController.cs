@@ -773,7 +773,7 @@ public class SceneController : MonoBehaviour
 			// 各シーンの定義文字列配列を取得する
 			List<string> CommandArray = entry.Value;
 			// 各シーンの指令実効文字列配列の範囲を反復する
-			for(int i = sceneMapColumnCommand; i < CommandArray.Count; i += sceneMapCommandLength) {
+			for(int i = sceneMapColumnCommand; i < CommandArray.Count && i < sceneMapColumnNext; i += sceneMapCommandLength) {
 				// フラグ名
 				string FlagName = CommandArray[i];
 				// フラグ定義しているか確認する
@@ -1429,7 +1429,7 @@ public class SceneController : MonoBehaviour
 		// 最後に追加したものを取り出す
 		string RestoredMode = this.ModeRestore[this.ModeRestore.Count - 1];
 		// 取り出したモードをリストから削除する
-		this.ModeRestore.Remove(RestoredMode);
+		this.ModeRestore.RemoveAt(this.ModeRestore.Count - 1);
 		return RestoredMode;
 	}
 
@@ -1653,8 +1653,12 @@ public class SceneController : MonoBehaviour
 		if(Input.GetMouseButtonUp(0)) {
 			// カーソルから「ＯＦＦ状態の位置」を取得する(指を話した瞬間の位置を記憶しておく)
 			FlickOff = CameraUI.ScreenToWorldPoint(Input.mousePosition);
+			// 押していたフレーム数
+			int frame = FlickTimer;
+			// カウンタを初期化する
+			FlickTimer = 0;
 			// フレーム数が制限以内だった場合とんだ状態をフリックと認める
-			if(FlickTimer >= minimumFrame && FlickTimer <= maxFrame) {
+			if(frame >= minimumFrame && frame <= maxFrame) {
 				// 移動距離
 				float distance = Vector2.Distance(FlickOff, FlickOn);
 				if(distance < minimumDistance) {
@@ -1671,8 +1675,6 @@ public class SceneController : MonoBehaviour
 					return FlickNone;
 				}
 			}
-			// カウンタを初期化する
-			FlickTimer = 0;
 		}
 		// そのほか：何もしないで終了
 		return FlickNone;

@@ -3135,15 +3135,15 @@ public class SceneProcess : MonoBehaviour
       Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Disable", true);
       Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Enable", false);
       Utility.SetGameObjectFillAmount(basename + "/Parts_Gauge_Skill_Lv_Disable/Gauge_Orange", exp % 100);
-      // MAX shows only at exactly 9900, which is level 99 with 0 exp.
-      Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Disable/Text_Lv_MAX", exp == 9900);
+      // MAX shows once the level has reached the skill's maximum level.
+      Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Disable/Text_Lv_MAX", exp / 100 == result.skill_level_max);
     }
     else
     {
       Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Disable", false);
       Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Enable", true);
       Utility.SetGameObjectFillAmount(basename + "/Parts_Gauge_Skill_Lv_Enable/Gauge_Orange", exp % 100);
-      Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Enable/Text_Lv_MAX", exp == 9900);
+      Utility.ActivateGameObject(basename, "Parts_Gauge_Skill_Lv_Enable/Text_Lv_MAX", exp / 100 == result.skill_level_max);
     }
   }
   

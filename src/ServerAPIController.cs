@@ -1899,13 +1899,11 @@ public class ServerAPIController : MonoBehaviour
 		
 		// MissionArray
 		
+		ResponseGamesResult.NewlyOpenedPanelCount = 0;
+		
 		if(enableMissionInfo)
 		{
 			List<object> infoMissionArray = (List<object>)infoResult["MissionArray"];
-			
-			// Reset only when missions are read. On the onslaught path the value from the previous
-			// normal game stays.
-			ResponseGamesResult.NewlyOpenedPanelCount = 0;
 			
 			foreach(object infoMission in infoMissionArray)
 			{
@@ -2562,12 +2560,13 @@ public class ServerAPIController : MonoBehaviour
 	
 	/// <summary>
 	/// Parses the level-up reply as a chara list, then copies the entries into ResponseSupporters.
-	/// If coin was missing, Mypages coin is set to 0.
+	/// Mypages coin follows the reply's coin only when the reply carries one.
 	/// </summary>
 	public static void PostOptionsMaxLvupExecute()
 	{
 		PostOptionsGetCharaList();
-		ResponseMypages.TUser.coin = ResponseOptionsGetCharaList.TUser.coin;
+		if(((Dictionary<string, object>)Response["TUser"]).ContainsKey("coin"))
+			ResponseMypages.TUser.coin = ResponseOptionsGetCharaList.TUser.coin;
 		
 		ResponseSupporters.TUserChara = new List<DB_t_user_characters>();
 		

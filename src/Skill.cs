@@ -894,7 +894,7 @@ public class Skill : MonoBehaviour
 		{
 			Block block = obj.GetComponent<Block>();
 			
-			if ( block.Size >= sizeMin && block.Size <= sizeMax ) blockList.Add(block);
+			if ( block.CheckBreaking() == false && block.Size >= sizeMin && block.Size <= sizeMax ) blockList.Add(block);
 		}
 		
 		Utility.ShuffleList(ref blockList);

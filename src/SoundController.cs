@@ -66,7 +66,6 @@ public class SoundController : MonoBehaviour {
 
       string path = "SE/" + seName;
       Sound tempSe = Sound.Generate(path, false, false);
-      SoundList.Add(seName, tempSe);
 
       if (!SoundList.ContainsKey(seName)) {
         SoundList.Add(seName, tempSe);

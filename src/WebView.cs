@@ -19,9 +19,15 @@ public class WebView : MonoBehaviour {
 	
 	}
 
+    // The web view goes with its WebView.
+    void OnDestroy()
+    {
+        if (webViewObject != null)
+            Destroy(webViewObject.gameObject);
+    }
+
     /// <summary>
-    /// Each call creates a new WebViewObject and replaces the field, so initializing twice leaves
-    /// the earlier object in the scene.
+    /// Each call creates a new WebViewObject and destroys the one an earlier call made.
     /// </summary>
     public void Initialize(string URL, int left, int top, int right, int bottom, bool enable)
     {
@@ -29,6 +35,8 @@ public class WebView : MonoBehaviour {
         // WebView.
         Message = string.Empty;
 
+        if (webViewObject != null)
+            Destroy(webViewObject.gameObject);
         webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
         webViewObject.Init(
             msg =>
@@ -45,6 +53,8 @@ public class WebView : MonoBehaviour {
     {
         Message = string.Empty;
 
+        if (webViewObject != null)
+            Destroy(webViewObject.gameObject);
         webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
         webViewObject.Init(
             msg =>

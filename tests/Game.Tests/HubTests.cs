@@ -88,6 +88,26 @@ namespace Game.Tests
 			}
 		}
 
+		// A finger drawn across the banners for half a second, then lifted.
+		static void Flick(TestGame phone, float from, float to)
+		{
+			phone.Host.Touch(from, 640f);
+			for(int i = 1; i <= 30; i++) phone.Host.Move(from + (to - from) * i / 30f, 640f);
+			phone.Host.Release();
+		}
+
+		[Fact]
+		public void EachFlickOnTheTopPageTurnsTheBannerPage()
+		{
+			using(TestGame phone = new TestGame()) {
+				phone.StartAtTopPage();
+				Flick(phone, 600f, 200f);
+				Assert.Equal(1, SceneController.Page);
+				Flick(phone, 200f, 600f);
+				Assert.Equal(0, SceneController.Page);
+			}
+		}
+
 		[Fact]
 		public void TheTopPageAndMyPageShowTheUsersValuesFromTheServer()
 		{

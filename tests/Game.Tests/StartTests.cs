@@ -1,5 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Game.Tests
@@ -36,6 +40,37 @@ namespace Game.Tests
 				Assert.Equal("メンテナンス中です", MobileNativeMessage.Open.Message);
 				phone.Host.Answer("ok");
 				Assert.True(phone.Host.Quit);
+			}
+		}
+
+		[Fact]
+		public void AReplyWithoutTheServersHeadersShowsACommunicationError_OKRetries()
+		{
+			using(TestGame phone = new TestGame())
+			using(HttpListener bare = new HttpListener()) {
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				bare.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				bare.Start();
+				// A host that answers every request with an empty 200 and no headers.
+				Task.Run(() => {
+					try {
+						while(true) bare.GetContext().Response.Close();
+					}
+					catch(Exception) {
+					}
+				});
+				phone.Start();
+				string map = Environment.GetEnvironmentVariable("GAME_URL_MAP");
+				Environment.SetEnvironmentVariable("GAME_URL_MAP", map.Replace(phone.Server.Port + "/api/", port + "/api/"));
+				phone.RunUntil("EntryCom_E");
+				Assert.Contains("997", phone.Text("Dialog_Text"));
+
+				Environment.SetEnvironmentVariable("GAME_URL_MAP", map);
+				phone.Tap("Btn_OK");
+				phone.RunUntil("Title");
 			}
 		}
 

@@ -3,7 +3,7 @@
 // first scene and runs frames; each frame finishes the network replies that are due, calls
 // Start, FixedUpdate (a fixed step of 1/60 s of scaled time), Update, the coroutines and
 // LateUpdate of every active script, advances the animators, then destroys what was destroyed
-// and loads a requested scene.
+// (calling OnDestroy of the scripts that had awoken) and loads a requested scene.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -122,7 +122,10 @@ namespace UnityEngine
 			foreach(Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
 			go.destroyed = true;
 			go.transform.Detach();
-			foreach(Component c in go.components) c.destroyed = true;
+			foreach(Component c in go.components) {
+				c.destroyed = true;
+				if(c is MonoBehaviour b && b.awoken) b.Send("OnDestroy");
+			}
 			if(byName.TryGetValue(go.name, out List<GameObject> list)) list.Remove(go);
 		}
 
