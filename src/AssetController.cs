@@ -88,7 +88,7 @@ public class AssetController : MonoBehaviour
 	public static bool CompletedAll;
 
 	/* WWW */
-	WWW wwwwww;
+	WWW wwwCurrent;
 	/// <summary>
 	/// Progress of the current WWW from 0 to 1; it is added to assetOffset so the ratio moves
 	/// within a single bundle.
@@ -367,7 +367,7 @@ public class AssetController : MonoBehaviour
 					wwwProgressOld = wwwProgress;
 
 					//現フレーム処理済み進捗取得
-					wwwProgress = wwwwww.progress;
+					wwwProgress = wwwCurrent.progress;
 
 					//前フレームと現フレームを比較し進捗に変化があればタイマーを0に
 					//なければタイマーを1加算
@@ -493,7 +493,7 @@ public class AssetController : MonoBehaviour
 						/* 読み込み開始 */
 						StartCoroutine(DownloadAndCache(name, url, version));
 						// Leaves on the starting frame so the progress check below does not run
-						// before the coroutine has assigned wwwwww.
+						// before the coroutine has assigned wwwCurrent.
 						break;
 					}
 				}	
@@ -530,7 +530,7 @@ public class AssetController : MonoBehaviour
 					wwwProgressOld = wwwProgress;
 
 					//現フレーム処理済み進捗取得
-					wwwProgress = wwwwww.progress;
+					wwwProgress = wwwCurrent.progress;
 
 					//前フレームと現フレームを比較し進捗に変化があればタイマーを0に
 					//なければタイマーを1加算
@@ -674,10 +674,10 @@ public class AssetController : MonoBehaviour
 		using (var www = WWW.LoadFromCacheOrDownload(URL, version))
 		{
 			// Exposed so Update can poll progress for stall detection while this coroutine waits.
-			wwwwww = www;
+			wwwCurrent = www;
 
 			//前フレーム  www.progress 値取得
-			wwwProgress = wwwwww.progress;
+			wwwProgress = wwwCurrent.progress;
 
 			yield return www;
 
