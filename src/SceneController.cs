@@ -863,15 +863,15 @@ public class SceneController : MonoBehaviour
 		// 渡されたシーン情報から設定テーブルを取得する
 		List<string> NextProcessList = this.SceneMap[mode];
 		// 復路の有無を判定する
-		string ModeBrunch = mode;
+		string ModeBranch = mode;
 		// While the restore stack is non-empty, "[maintain]" entries resolve from the oldest
 		// stacked mode's row, not from the mode being entered.
 		if(ModeRestore.Count > 0) {
 			// 次モードが定義される前に現在モードが不定だったら現在モードを更新する
-			ModeBrunch = ModeRestore[0];
+			ModeBranch = ModeRestore[0];
 		}
 		// シーン情報の取得
-		List<string> NextSceneInfo = this.SceneMap[ModeBrunch];
+		List<string> NextSceneInfo = this.SceneMap[ModeBranch];
 
 		// プロセス組替配分の初期化
 		int i = 0;
