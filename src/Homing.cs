@@ -43,18 +43,18 @@ public class Homing {
 			else if (directionTarget <= -1.0f) {
 				directionTarget += 2.0f;
 			}
-			float switchover = Mathf.Abs(directionTarget);
+			float turn = Mathf.Abs(directionTarget);
 
 			if (directionTarget != 0.0f) {
 				// Sign of the turn, +1 or -1; only reached when the turn is nonzero, so no
 				// division by zero.
-				float direction = switchover / directionTarget;
+				float direction = turn / directionTarget;
 				float directionSpeed = DirectionSpeed;
 				// Caps the turn per call at DirectionSpeed, so a DirectionSpeed of 0 never steers.
-				if (switchover > directionSpeed) {
-					switchover = directionSpeed;
+				if (turn > directionSpeed) {
+					turn = directionSpeed;
 				}
-				Direction += switchover * direction;
+				Direction += turn * direction;
 				// Keeps Direction within (-1, 1] after turning.
 				if (Direction > 1.0f) {
 					Direction -= 2.0f;
