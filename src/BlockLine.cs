@@ -54,7 +54,7 @@ public class BlockLine : MonoBehaviour
 
     public float GetAngle(Block block0, Block block1)
     {
-        float angle = (float)Mathf.Atan2(block1.transform.position.x - block0.transform.position.x, block1.transform.position.y - block0.transform.position.y) / Mathf.PI;
+        float angle = Mathf.Atan2(block1.transform.position.x - block0.transform.position.x, block1.transform.position.y - block0.transform.position.y) / Mathf.PI;
         // Atan2(dx, dy) measures the angle from the y axis. Example: a target straight above gives
         // 0, which maps to 180°.
         return (1 - angle) * 180;

@@ -72,7 +72,7 @@ public class BlockPoint : MonoBehaviour
 
     public float GetAngle(Block block0, Block block1)
     {
-        float angle = (float)Mathf.Atan2(block1.transform.position.x - block0.transform.position.x, block1.transform.position.y - block0.transform.position.y) / Mathf.PI;
+        float angle = Mathf.Atan2(block1.transform.position.x - block0.transform.position.x, block1.transform.position.y - block0.transform.position.y) / Mathf.PI;
         return (1 - angle) * 180;
     }
 

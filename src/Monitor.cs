@@ -119,7 +119,7 @@ public class Monitor : MonoBehaviour {
 			string s = sourceLine;
 			int ofs = 0;
 			// Each source line is truncated to eight rows' worth of characters before wrapping.
-			int length = (int)letterBufferWidth * 8;
+			int length = letterBufferWidth * 8;
 			int restLength = s.Length;
 			if (restLength > length) {
 				s = s.Substring(0, length);
