@@ -218,7 +218,7 @@ public class Block : TaskObject
 
     private void Display()
     {
-        TaskDisplay(6);
+        TaskDisplay(Display_SC_);
 
         // 回転をそのままで光を表示する
         Quaternion rotation = transform.rotation;
@@ -268,7 +268,7 @@ public class Block : TaskObject
         rotation.z = UnityEngine.Random.Range(-1.0f, 1.0f);
         transform.rotation = rotation;
 
-        TaskInitialize(3, type, 0, position, new Vector2(1, 1), GetComponent<SpriteRenderer>().color);
+        TaskInitialize(TaskTypeBlock, type, modeNormal, position, new Vector2(1, 1), GetComponent<SpriteRenderer>().color);
 
         // Example: Size 1, TitanType 0 gives radius 0.76, Hit 0.76 × 1.6 = 1.216 and Distance
         // 1.216.

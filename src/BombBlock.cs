@@ -113,7 +113,7 @@ public class BombBlock : TaskObject
 
     private void Display()
     {
-        TaskDisplay(4);
+        TaskDisplay(Display__C_);
         // The texture is looked up again every frame because the blink frame follows GeneralTimer.
         ChangeTexture();
         if (EffectObject != null)
@@ -136,7 +136,7 @@ public class BombBlock : TaskObject
         rotation.z = UnityEngine.Random.Range(-1.0f, 1.0f);
         transform.rotation = rotation;
 
-        TaskInitialize(3, type, 0, position, new Vector2(1, 1), GetComponent<SpriteRenderer>().color);
+        TaskInitialize(TaskTypeBlock, type, modeNormal, position, new Vector2(1, 1), GetComponent<SpriteRenderer>().color);
 
         float size0 = sizeBody[Size] / 200;
         CircleCollider2D cc = GetComponent<CircleCollider2D>();
