@@ -1005,16 +1005,15 @@ public class SceneControllerGame : SceneController
 					}
 				}
 				{
-					// CheckFlick returns 4 for a flick toward the previous page and 3 for one
-					// toward the next page. The same 20.0, 4, 48 arguments are used on every paged
-					// screen.
+					// A FlickRight turns to the previous page and a FlickLeft to the next page. The
+					// same 20.0, 4, 48 arguments are used on every paged screen.
 					int flick = CheckFlick(20.0f, 4, 48);
 					if (Page > PageMin) {
 						if (this.CheckFlagOnce("Btn_Arrow_L")) {
 							this.ScrollPageLeft("Contents", "Banner");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollPageLeft("Contents", "Banner");
 							SoundController.PlayOneShot("se109");
 						}
@@ -1024,7 +1023,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollPageRight("Contents", "Banner");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollPageRight("Contents", "Banner");
 							SoundController.PlayOneShot("se109");
 						}
@@ -1590,7 +1589,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -1600,7 +1599,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -1804,7 +1803,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -1814,7 +1813,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -2080,7 +2079,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -2090,7 +2089,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -2148,7 +2147,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridLeft("Window_1", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollGridLeft("Window_1", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -2158,7 +2157,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridRight("Window_1", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollGridRight("Window_1", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -3674,7 +3673,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 4) {
+						if (flick == FlickRight) {
 							this.ScrollGridLeft("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -3684,7 +3683,7 @@ public class SceneControllerGame : SceneController
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
-						if (flick == 3) {
+						if (flick == FlickLeft) {
 							this.ScrollGridRight("Wrap_Windows", "Element");
 							SoundController.PlayOneShot("se109");
 						}
@@ -4810,9 +4809,9 @@ public class SceneControllerGame : SceneController
 		
 		switch (PullState) {
 			case 0:
-				// A slide result of 2 starts the pull.
+				// A downward slide starts the pull.
 				int slide = CheckSlide(20.0f, 10);
-				if (slide == 2) {
+				if (slide == FlickDown) {
 					Utility.SetAnimatorTrigger(pageName, "Pull");
 					PullState++;
 				} break;
