@@ -65,9 +65,9 @@ public class ServerAPI : MonoBehaviour {
 				}
 			
 			
-				// A drift of a minute or more, or any zone but UTC+9, aborts with code 1.
+				// A drift of a minute or more, or any zone but UTC+9, aborts with AbortCodeInvalidTime.
 				if (Mathf.Abs((float)timeDifference) >= 60 || timeZoneOffset != 9 * 60) {
-					SceneController.AbortCode = 1;
+					SceneController.AbortCode = SceneController.AbortCodeInvalidTime;
 					SceneController.AbortString = "端末の時刻を正しく設定してから\nアプリを起動してください。";
 					if(debug) {
 						SceneController.AbortString = SceneController.AbortString + " " + timeDifference + " " + timeZoneOffset;
@@ -79,7 +79,7 @@ public class ServerAPI : MonoBehaviour {
 				string maintMsg = responseHeaders["HDR6"];
 				// Later checks overwrite AbortCode, so the last failing check wins.
 				if (maintFlg != 0) {
-					SceneController.AbortCode = 2;
+					SceneController.AbortCode = SceneController.AbortCodeMaintenance;
 					SceneController.AbortString = maintMsg;
 				}
 			
@@ -87,19 +87,19 @@ public class ServerAPI : MonoBehaviour {
 				string updateFlg = responseHeaders["HDR9"];
 				// Any version mismatch, older or newer, counts as an update.
 				if(updateFlg != CommonController.GetVersion()) {
-					SceneController.AbortCode = 3;
+					SceneController.AbortCode = SceneController.AbortCodeIllegalVersion;
 					SceneController.AbortString = "アプリが更新されています。\nストアから最新バージョンを\nダウンロードしてください。";
 				}
 			
 				string notifyFlg = responseHeaders["HDR7"];
 				if (notifyFlg != "0") {
-					SceneController.AbortCode = 4;
+					SceneController.AbortCode = SceneController.AbortCodeUserTakeOver;
 					SceneController.AbortString = responseHeaders["HDR4"];
 				}
 			
 				string noticeFlg = responseHeaders["HDR8"];
 				if (noticeFlg != "0") {
-					SceneController.AbortCode = 5;
+					SceneController.AbortCode = SceneController.AbortCodeUserBanned;
 					SceneController.AbortString = responseHeaders["HDR4"];
 				}
 			
