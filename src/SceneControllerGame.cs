@@ -394,10 +394,10 @@ public class SceneControllerGame : SceneController
 				// reward, daily, total, limited, monthly (two panel variants), and then the top
 				// page.
 				switch (ProgressLevel) {
-					case 0: this.CheckCloseAll("Btn_Text_TapToStart", "Regulation", true); break;
-					case 1: this.CheckCloseAll("Btn_Text_TapToStart", "NameRegist", true); break;
-					case 2: this.CheckCloseAll("Btn_Text_TapToStart", "Tutorial00", true); break;
-					case 3:
+					case ProgressStartUp: this.CheckCloseAll("Btn_Text_TapToStart", "Regulation", true); break;
+					case ProgressRegulationCompleted: this.CheckCloseAll("Btn_Text_TapToStart", "NameRegist", true); break;
+					case ProgressNameRegistCompleted: this.CheckCloseAll("Btn_Text_TapToStart", "Tutorial00", true); break;
+					case ProgressTutorialCompleted:
 						if (!Preferences.CheckNewsMaskDate()) {
 							this.CheckCloseAll("Btn_Text_TapToStart", "News", true);
 						} else {

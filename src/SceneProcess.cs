@@ -149,8 +149,8 @@ public class SceneProcess : MonoBehaviour
       case "Title":
         Utility.SetGameObjectText("Title/Page_Tuto_Title/Info_Ver/Num_General", CommonController.GetVersion());
         Utility.SetGameObjectText("Title/Page_Tuto_Title/User_ID/Num_General", Preferences.UserId);
-        // The user ID row is shown only once ProgressLevel has reached 2.
-        Utility.ActivateGameObject("Title/Page_Tuto_Title", "User_ID", SceneController.ProgressLevel >= 2);
+        // The user ID row is shown only once the nickname is registered.
+        Utility.ActivateGameObject("Title/Page_Tuto_Title", "User_ID", SceneController.ProgressLevel >= SceneController.ProgressNameRegistCompleted);
         break;
       case "DeviceChangeResult":
         Utility.SetGameObjectText("Title_Nickname/Text", ResponseOptionsExecuteTakeOver.TUser.name);
