@@ -272,16 +272,16 @@ public class SceneControllerGame : SceneController
 			//////////////////////////////////////////
 			
 			case "Download":
-				// AssetController.Mode numbers 11, 23 and 34 are treated as network failures that
-				// can be retried, and 32 as a storage failure that ends the app.
+				// The communication error modes are treated as network failures that can be
+				// retried, and ModeUpdateOutOfStorage as a storage failure that ends the app.
 				if (ModeTimer == 0) {
 					Bgm.PlayResident("bgm02001");
 				}
 				switch (AssetController.Mode) {
-					case 11: ExitMode("DownloadComError"); break;
-					case 23: ExitMode("DownloadComError"); break;
-					case 32: ExitMode("DownloadStorageError"); break;
-					case 34: ExitMode("DownloadComError"); break;
+					case AssetController.ModeAssetListCommunicationError: ExitMode("DownloadComError"); break;
+					case AssetController.ModeRetainCommunicationError: ExitMode("DownloadComError"); break;
+					case AssetController.ModeUpdateOutOfStorage: ExitMode("DownloadStorageError"); break;
+					case AssetController.ModeUpdateCommunicationError: ExitMode("DownloadComError"); break;
 				}
 				if (AssetController.CompletedAll) {
 					Bgm.Stop();
@@ -515,9 +515,9 @@ public class SceneControllerGame : SceneController
 			
 			case "Regulation":
 				this.CheckKeyEscape("Btn_UnConsent");
-				// The web view opens on frame 16, not on frame 0, presumably to let the window's
-				// open animation get under way first.
-				if (ModeTimer == 16) {
+				// The web view opens on frame DefineWebViewDisplayWait, not on frame 0, presumably
+				// to let the window's open animation get under way first.
+				if (ModeTimer == DefineWebViewDisplayWait) {
 					base.OpenWebView(Config.DefineURLTerms, new Vector2(0.0f, 0.11f), new Vector2(2.9f, 3.69f));
 				}
 				if (this.CheckCloseAll("Btn_Consent_Start", "ProgressRegulationCompleted", true)) {
@@ -779,7 +779,7 @@ public class SceneControllerGame : SceneController
 					newsToggle = newsToggleOld = Utility.GetGameObjectToggle("Toggle");
 				}
 				this.CheckKeyEscape("Btn_Close");
-				if (ModeTimer == 16) {
+				if (ModeTimer == DefineWebViewDisplayWait) {
 					base.OpenWebView(Config.DefineURLNews, new Vector2(0.0f, 0.32f), new Vector2(2.9f, 3.5f));
 				}
 				if (this.CheckCloseAll("Btn_Close", modeNext, true)) {
@@ -4855,7 +4855,7 @@ public class SceneControllerGame : SceneController
 			Utility.SetGameObjectSprite("Title_PageTitle", textureGroup, textureName);
 		}
 		this.CheckKeyEscape("Btn_Back");
-		if (ModeTimer == 16) {
+		if (ModeTimer == DefineWebViewDisplayWait) {
 			WebViewDisplay = true;
 			// The view is only created if none exists yet, so coming back from a header overlay
 			// reuses the open page.
