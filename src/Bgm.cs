@@ -35,8 +35,8 @@ public class Bgm : MonoBehaviour
     void Update()
 	{
 		/* 音量調節 */
-		var volume = Preferences.BgmVolume * 0.5f;
-		// Halves the preference volume on every frame, so changes to the setting apply while the
+		var volume = Preferences.BgmVolume * SoundController.MasterVolumeBgm;
+		// Scales the preference volume on every frame, so changes to the setting apply while the
 		// music plays.
 		if (audioSource.volume != volume)
 			audioSource.volume = volume;
@@ -62,7 +62,7 @@ public class Bgm : MonoBehaviour
 		audioSource.playOnAwake = false;
 
 		/* Volume */
-		audioSource.volume = Preferences.BgmVolume * 0.5f;
+		audioSource.volume = Preferences.BgmVolume * SoundController.MasterVolumeBgm;
 
 		/* 再生開始 */
 		audioSource.Play();
@@ -93,7 +93,7 @@ public class Bgm : MonoBehaviour
 		audioSource.playOnAwake = false;
 
 		/* Volume */
-		audioSource.volume = Preferences.BgmVolume * 0.5f;
+		audioSource.volume = Preferences.BgmVolume * SoundController.MasterVolumeBgm;
 
 		/* 再生開始 */
 		audioSource.Play();
@@ -124,7 +124,7 @@ public class Bgm : MonoBehaviour
 		audioSource.playOnAwake = false;
 
 		/* Volume */
-		audioSource.volume = Preferences.BgmVolume * 0.5f;
+		audioSource.volume = Preferences.BgmVolume * SoundController.MasterVolumeBgm;
 
 		/* 再生開始 */
 		audioSource.Play();
